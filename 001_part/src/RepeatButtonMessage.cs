@@ -1,0 +1,102 @@
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+
+/// <summary>
+/// Sends functionName to target once on a click. While the button is held, it sends once after
+/// delayUntilRepeat seconds and then every keyRepeat seconds.
+/// </summary>
+[Serializable]
+public class RepeatButtonMessage : MonoBehaviour
+	{
+	public GameObject target;
+
+	public bool includeChildren;
+
+	public string functionName;
+
+	public float delayUntilRepeat = 0.5f;
+
+	public float keyRepeat = 0.083f;
+
+	private float elapsedTime;
+
+	private bool mPressed;
+
+	private bool mRepeat;
+
+	public virtual new void Update()
+	{
+		if (mPressed)
+		{
+			elapsedTime += Time.deltaTime;
+			// With the defaults, a one-second hold sends at about 0.5 s and then about six more
+			// times. Both comparisons are strict, so sends land on the first frame past each
+			// threshold.
+			if (!mRepeat && !(elapsedTime <= delayUntilRepeat))
+			{
+				mRepeat = true;
+				Send(functionName);
+				// Resetting to zero rather than subtracting drops the frame's leftover time, so
+				// real intervals run slightly longer than set.
+				elapsedTime = 0;
+			}
+			else if (mRepeat && !(elapsedTime <= keyRepeat))
+			{
+				Send(functionName);
+				elapsedTime = 0;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Press and release both clear the timer and repeat flag. A release also stops Update from
+	/// sending.
+	/// </summary>
+	public virtual new void OnPress(bool isPressed)
+	{
+		if (enabled)
+		{
+			elapsedTime = 0;
+			mPressed = isPressed;
+			mRepeat = false;
+		}
+	}
+
+	public virtual new void OnClick()
+	{
+		if (enabled && !mRepeat)
+		{
+			DebugLogger.Log("Clicked");
+			Send(functionName);
+		}
+	}
+
+	public virtual new void Send(string functionName)
+	{
+		if (target == null)
+		{
+			return;
+		}
+		DebugLogger.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(target.name, " "), functionName));
+		if (string.IsNullOrEmpty(functionName))
+		{
+			return;
+		}
+		if (includeChildren)
+		{
+			Transform[] componentsInChildren = target.GetComponentsInChildren<Transform>();
+			for (int i = 0; i < componentsInChildren.Length; i++)
+			{
+				Transform transform = componentsInChildren[i];
+				// Each child gets this button's GameObject as the argument. DontRequireReceiver
+				// skips objects without the method instead of logging an error.
+				transform.gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		else
+		{
+			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+		}
+	}
+}
