@@ -1,0 +1,125 @@
+// The start: plays the host's part. Loads each start (a window state name, or prefab:<Resources path>; none: the
+// prefab AppManager, the first scene), then runs the player loop on the commands read from standard input.
+using System;
+using System.Linq;
+using UnityEngine;
+
+static class Program
+{
+	static int Main(string[] args)
+	{
+		foreach (string start in args.Length == 0 ? new[] { "prefab:AppManager" } : args)
+		{
+			if (start.StartsWith("prefab:"))
+			{
+				GameObject prefab = Resources.Load(start.Substring(7)) as GameObject;
+				if (prefab == null)
+				{
+					Console.WriteLine("No prefab " + start.Substring(7));
+					return 1;
+				}
+				UnityEngine.Object.Instantiate(prefab);
+			}
+			else
+			{
+				Console.WriteLine("No window state " + start);
+				return 1;
+			}
+		}
+		Player.Frame();
+		string line;
+		while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				continue;
+			string rest = words.Length > 1 ? words[1] : "";
+			string[] pathAndArg = rest.Split(new[] { ' ' }, 2);
+			GameObject target = words[0] == "wait" || words[0] == "pause" || words[0] == "resume" || words[0] == "show" || words[0] == "quit"
+				? null : GameObject.Find(pathAndArg[0]);
+			switch (words[0])
+			{
+				case "quit":
+					return 0;
+				case "wait":
+					Player.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+					continue;
+				case "pause":
+				case "resume":
+					Player.Broadcast("OnApplicationPause", words[0] == "pause");
+					break;
+				case "show":
+					Show();
+					break;
+				default:
+					if (target == null)
+					{
+						Console.WriteLine("No active object " + pathAndArg[0]);
+						break;
+					}
+					Act(words[0], target, pathAndArg.Length > 1 ? pathAndArg[1] : null);
+					break;
+			}
+			Player.Frame();
+		}
+		return 0;
+	}
+
+	/// <summary>Presses, releases, taps, types into or sends a message to an object, as NGUI's camera and the keyboard do.</summary>
+	static void Act(string command, GameObject target, string arg)
+	{
+		switch (command)
+		{
+			case "press":
+				target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+				break;
+			case "release":
+				target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+				target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+				break;
+			case "tap":
+				Act("press", target, arg);
+				Player.Frame();
+				Act("release", target, arg);
+				break;
+			case "type":
+				UIInput input = target.GetComponentInChildren<UIInput>();
+				if (input != null)
+					input.text = arg ?? "";
+				break;
+			case "call":
+				string[] methodAndArg = (arg ?? "").Split(new[] { ' ' }, 2);
+				target.SendMessage(methodAndArg[0], methodAndArg.Length > 1 ? methodAndArg[1] : null);
+				break;
+			default:
+				Console.WriteLine("Unknown command " + command);
+				break;
+		}
+	}
+
+	/// <summary>Prints every active object with its label text, sprite name or texture.</summary>
+	static void Show()
+	{
+		foreach (GameObject root in Player.Roots())
+			Show(root.transform, 0);
+	}
+
+	static void Show(Transform t, int depth)
+	{
+		if (!t.gameObject.activeInHierarchy)
+			return;
+		string line = new string(' ', depth * 2) + t.name;
+		UILabel label = t.GetComponent<UILabel>();
+		UISprite sprite = t.GetComponent<UISprite>();
+		UITexture texture = t.GetComponent<UITexture>();
+		if (label != null)
+			line += " \"" + label.text + "\"";
+		if (sprite != null)
+			line += " sprite=" + sprite.spriteName;
+		if (texture != null && texture.material != null && texture.material.mainTexture != null)
+			line += " texture=" + texture.material.mainTexture.name;
+		Console.WriteLine(line);
+		foreach (Transform child in t)
+			Show(child, depth + 1);
+	}
+}

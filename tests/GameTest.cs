@@ -1,0 +1,65 @@
+// Test helper: each test starts from an empty scene at time 0, with its own persistent data folder and the console
+// captured.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest : IDisposable
+{
+	readonly TextWriter _console = Console.Out;
+	protected readonly StringWriter output = new StringWriter();
+	protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	protected GameTest()
+	{
+		Player.Reset();
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+		Console.SetOut(TextWriter.Synchronized(output));
+	}
+
+	public virtual void Dispose()
+	{
+		Console.SetOut(_console);
+		Player.Reset();
+		if (Directory.Exists(dataPath))
+			Directory.Delete(dataPath, true);
+	}
+
+	protected static GameObject Load(string prefab)
+	{
+		return (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab));
+	}
+
+	/// <summary>A tap as NGUI's camera sends it: press, a frame, release and click.</summary>
+	protected static void Tap(GameObject go)
+	{
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		Player.Frame();
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+/// <summary>Records the messages it receives, with the object that sent each.</summary>
+public class Receiver : MonoBehaviour
+{
+	public System.Collections.Generic.List<string> received = new System.Collections.Generic.List<string>();
+
+	void OnItemClick(GameObject go)
+	{
+		received.Add("click " + go.name);
+	}
+
+	void OnItemLongPress(GameObject go)
+	{
+		received.Add("long " + go.name);
+	}
+
+	void OnRepeat(GameObject go)
+	{
+		received.Add("repeat " + go.name);
+	}
+}
