@@ -1,4 +1,4 @@
-// The start: plays the host's part. Loads each start (a window state name, or prefab:<Resources path>; none: the
+// The start: plays the host's part. Starts the game's server stand-in unless WWW_REDIRECT names one, loads each start (a window state name, or prefab:<Resources path>; none: the
 // prefab AppManager, the first scene), then runs the player loop on the commands read from standard input.
 using System;
 using System.Linq;
@@ -8,6 +8,12 @@ static class Program
 {
 	static int Main(string[] args)
 	{
+		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WWW_REDIRECT")))
+		{
+			GameServer server = new GameServer();
+			Environment.SetEnvironmentVariable("WWW_REDIRECT", server.url);
+			Console.WriteLine("Game server: " + server.url);
+		}
 		foreach (string start in args.Length == 0 ? new[] { "prefab:AppManager" } : args)
 		{
 			if (start.StartsWith("prefab:"))

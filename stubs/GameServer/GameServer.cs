@@ -1,0 +1,141 @@
+// Stand-in for the game's server and CDN: an HTTP server on 127.0.0.1 that decrypts each request's "params" field with
+// the game's Pkcs7Encrypter, keeps its state in memory and answers JSON. Paths it has no handler for are served from
+// the files under cdn/. The first path segment, the original host that WWW_REDIRECT puts there, is dropped.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using System.Threading.Tasks;
+
+public partial class GameServer : IDisposable
+{
+	readonly HttpListener _listener = new HttpListener();
+	readonly Dictionary<string, Func<Dictionary<string, string>, object>> _routes = new Dictionary<string, Func<Dictionary<string, string>, object>>();
+	readonly object _lock = new object();
+
+	/// <summary>What the server recorded: the requests that only leave a trace, one line each.</summary>
+	public readonly List<string> log = new List<string>();
+
+	/// <summary>The server's clock: the real one unless set.</summary>
+	public DateTime? time;
+
+	public GameServer(int port = 0)
+	{
+		if (port == 0)
+		{
+			TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+		}
+		url = "http://127.0.0.1:" + port;
+		string setTime = Environment.GetEnvironmentVariable("GAME_SERVER_TIME");
+		if (!string.IsNullOrEmpty(setTime))
+			time = DateTime.ParseExact(setTime, "yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture);
+		AddFriendRoutes();
+		_listener.Prefixes.Add(url + "/");
+		_listener.Start();
+		Task.Run(Serve);
+	}
+
+	public string url { get; private set; }
+
+	public DateTime now { get { return time ?? DateTime.Now; } }
+
+	public void Dispose()
+	{
+		_listener.Close();
+	}
+
+	async Task Serve()
+	{
+		while (_listener.IsListening)
+		{
+			HttpListenerContext context;
+			try
+			{
+				context = await _listener.GetContextAsync();
+			}
+			catch (Exception)
+			{
+				return;
+			}
+			_ = Task.Run(() => Handle(context));
+		}
+	}
+
+	void Handle(HttpListenerContext context)
+	{
+		string[] segments = context.Request.Url.AbsolutePath.Split(new[] { '/' }, 3);
+		string path = segments.Length > 2 ? "/" + segments[2] : "/";
+		byte[] body;
+		try
+		{
+			if (_routes.TryGetValue(path, out Func<Dictionary<string, string>, object> route))
+			{
+				Dictionary<string, string> form = ReadForm(context.Request);
+				object answer;
+				lock (_lock)
+					answer = route(form);
+				body = answer as byte[] ?? Encoding.UTF8.GetBytes(JsonSerializer.Serialize(answer));
+			}
+			else
+			{
+				string file = Path.Combine(AppContext.BaseDirectory, "cdn", path.TrimStart('/'));
+				if (!File.Exists(file))
+				{
+					context.Response.StatusCode = 404;
+					context.Response.Close();
+					return;
+				}
+				body = File.ReadAllBytes(file);
+			}
+		}
+		catch (Exception e)
+		{
+			Console.Error.WriteLine(e);
+			context.Response.StatusCode = 500;
+			context.Response.Close();
+			return;
+		}
+		context.Response.OutputStream.Write(body, 0, body.Length);
+		context.Response.Close();
+	}
+
+	/// <summary>The request's form fields, with the fields of the decrypted "params" JSON among them.</summary>
+	static Dictionary<string, string> ReadForm(HttpListenerRequest request)
+	{
+		Dictionary<string, string> form = new Dictionary<string, string>();
+		string text = new StreamReader(request.InputStream).ReadToEnd();
+		foreach (string pair in text.Split('&', StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] kv = pair.Split('=', 2);
+			form[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : "";
+		}
+		if (form.TryGetValue("params", out string encrypted))
+			foreach (JsonProperty p in JsonDocument.Parse(Pkcs7Encrypter.decrypt(encrypted)).RootElement.EnumerateObject())
+				form[p.Name] = p.Value.ValueKind == JsonValueKind.String ? p.Value.GetString() : p.Value.GetRawText();
+		return form;
+	}
+
+	static Dictionary<string, object> Answer(int resultCode, params (string key, object value)[] fields)
+	{
+		Dictionary<string, object> answer = fields.ToDictionary(f => f.key, f => f.value);
+		answer["result_code"] = resultCode;
+		return answer;
+	}
+
+	static void Main(string[] args)
+	{
+		using (GameServer server = new GameServer(args.Length > 0 ? int.Parse(args[0]) : 0))
+		{
+			Console.WriteLine(server.url);
+			System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+		}
+	}
+}
