@@ -74,6 +74,11 @@ static class Program
 	/// <summary>Presses, releases, taps, types into or sends a message to an object, as NGUI's camera and the keyboard do.</summary>
 	static void Act(string command, GameObject target, string arg)
 	{
+		if (target.collider != null && !target.collider.enabled && command != "type" && command != "call")
+		{
+			Console.WriteLine(target.name + " takes no taps");
+			return;
+		}
 		switch (command)
 		{
 			case "press":
@@ -120,7 +125,7 @@ static class Program
 		UITexture texture = t.GetComponent<UITexture>();
 		if (label != null)
 			line += " \"" + label.text + "\"";
-		if (sprite != null)
+		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
 			line += " sprite=" + sprite.spriteName;
 		if (texture != null && texture.material != null && texture.material.mainTexture != null)
 			line += " texture=" + texture.material.mainTexture.name;

@@ -33,6 +33,25 @@ public abstract class GameTest : IDisposable
 		return (GameObject)UnityEngine.Object.Instantiate(Resources.Load(prefab));
 	}
 
+	/// <summary>Taps the active object at path, then runs a few frames.</summary>
+	protected static void Tap(string path)
+	{
+		GameObject go = GameObject.Find(path);
+		Assert.True(go != null, "no active " + path);
+		Tap(go);
+		Player.Run(0.2f);
+	}
+
+	protected static void Type(string path, string text)
+	{
+		GameObject.Find(path).GetComponent<UIInput>().text = text;
+	}
+
+	protected static string Text(string path)
+	{
+		return GameObject.Find(path).GetComponent<UILabel>().text;
+	}
+
 	/// <summary>A tap as NGUI's camera sends it: press, a frame, release and click.</summary>
 	protected static void Tap(GameObject go)
 	{

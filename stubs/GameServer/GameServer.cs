@@ -38,6 +38,7 @@ public partial class GameServer : IDisposable
 		if (!string.IsNullOrEmpty(setTime))
 			time = DateTime.ParseExact(setTime, "yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture);
 		AddFriendRoutes();
+		AddDataInheritRoutes();
 		_listener.Prefixes.Add(url + "/");
 		_listener.Start();
 		Task.Run(Serve);

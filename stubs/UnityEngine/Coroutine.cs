@@ -28,7 +28,8 @@ namespace UnityEngine
 			return c;
 		}
 
-		/// <summary>Whether what the routine last yielded is over: a wait, a download, another coroutine, or one frame.</summary>
+		/// <summary>Whether what the routine last yielded is over: a wait, a download (the frame waits for it, so that game
+		/// time stays independent of the network), another coroutine, or one frame.</summary>
 		internal bool Ready
 		{
 			get
@@ -36,7 +37,7 @@ namespace UnityEngine
 				if (waitFor is WaitForSeconds w)
 					return Time.time >= w.until;
 				if (waitFor is WWW www)
-					return www.isDone;
+					return www.WaitDone();
 				if (waitFor is Coroutine other)
 					return other.done && Time.frameCount > steppedFrame;
 				return Time.frameCount > steppedFrame;

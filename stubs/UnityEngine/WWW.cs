@@ -35,6 +35,12 @@ namespace UnityEngine
 
 		public string error { get { return task.Result.error; } }
 
+		internal bool WaitDone()
+		{
+			task.Wait(TimeSpan.FromSeconds(30));
+			return task.IsCompleted;
+		}
+
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
 			return new WWW(url);

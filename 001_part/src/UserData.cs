@@ -1,0 +1,66 @@
+using System.IO;
+using Microsoft.Data.Sqlite;
+using UnityEngine;
+
+/// <summary>
+/// The player's save: the one row of the user_data table in usr.db. The usr.db bundled in StreamingAssets is copied to
+/// persistentDataPath on first use.
+/// </summary>
+public class UserData
+{
+	public static string UUID = "uuid";
+
+	public const string FILE_NAME = "usr.db";
+
+	static UserData _instance;
+
+	public static UserData GetInstance()
+	{
+		if (_instance == null)
+			_instance = new UserData();
+		_instance.Init();
+		return _instance;
+	}
+
+	public static string FilePath
+	{
+		get { return Application.persistentDataPath + "/" + FILE_NAME; }
+	}
+
+	/// <summary>Puts the bundled save in place when there is none.</summary>
+	public void Init()
+	{
+		if (!File.Exists(FilePath))
+		{
+			SqliteManager.GetInstance().CloseAll();
+			File.Copy(Path.Combine(Application.streamingAssetsPath, FILE_NAME), FilePath);
+		}
+	}
+
+	public SqliteCommand Command(string sql)
+	{
+		Init();
+		SqliteCommand command = SqliteManager.GetInstance().GetConnection(FilePath).CreateCommand();
+		command.CommandText = sql;
+		return command;
+	}
+
+	public string GetColumn(string column)
+	{
+		return System.Convert.ToString(Command("SELECT " + column + " FROM user_data").ExecuteScalar());
+	}
+
+	public void UpdateColumn(string column, string value)
+	{
+		SqliteCommand command = Command("UPDATE user_data SET " + column + " = $value");
+		command.Parameters.AddWithValue("$value", value);
+		command.ExecuteNonQuery();
+	}
+
+	public void Add(string column, int value)
+	{
+		SqliteCommand command = Command("UPDATE user_data SET " + column + " = " + column + " + $value");
+		command.Parameters.AddWithValue("$value", value);
+		command.ExecuteNonQuery();
+	}
+}
