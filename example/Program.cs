@@ -26,6 +26,8 @@ static class Program
 				}
 				UnityEngine.Object.Instantiate(prefab);
 			}
+			else if (Enum.TryParse(start, out WindowState.State state))
+				WindowState.GetInstance().ChangeStateTo(state);
 			else
 			{
 				Console.WriteLine("No window state " + start);

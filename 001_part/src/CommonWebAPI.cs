@@ -1,8 +1,24 @@
+using UnityEngine;
+
 /// <summary>
-/// The web API's base URL and the log requests that several screens send.
+/// The web API's base URL and the log requests that several screens send. As in FriendAPI, each log posts its JSON,
+/// encrypted, as the single form field "params"; the save's uuid and the app version are always in it.
 /// </summary>
 public static class CommonWebAPI
 {
+	static WWW WriteLog(string path, string fields)
+	{
+		string text = "{\"uuid\":\"" + UserData.GetInstance().GetColumn(UserData.UUID) + "\",\"client_version\":\"" + ConstantValue.CLIENT_VERSION + "\"" + fields + "}";
+		WWWForm form = new WWWForm();
+		form.AddField("params", Pkcs7Encrypter.encrypt(text));
+		return new WWW(GetWebApiString() + path, form);
+	}
+
+	public static WWW TutorialWriteLog()
+	{
+		return WriteLog("/log/tutorial", "");
+	}
+
 	public static string GetWebApiString()
 	{
 		return ConstantValue.WEB_API_URL;

@@ -6,6 +6,18 @@ public static class ConstantValue
 	/// <summary>The base URL of the game's web API; the engine's redirect setting points it at a test server.</summary>
 	public const string WEB_API_URL = "http://api.game.example";
 
+	/// <summary>The base URL of the CDN that serves the asset bundles.</summary>
+	public const string SERVER_ASSETS_URL = "http://cdn.game.example/";
+
+	/// <summary>This app's version, sent with every web API request.</summary>
+	public const string CLIENT_VERSION = "1.0.0";
+
+	public const string ADMOB_PUBLISHED_ID = "a1b2c3d4e5f6a7b";
+
+	public const int PARTY_TRACK_APP_ID_AND = 1234;
+	public const string PARTY_TRACK_APP_KEY_AND = "0123456789abcdef0123456789abcdef";
+	public const int EVENT_TUTORIAL_AND = 5678;
+
 	/// <summary>PlayerPrefs key of the registered data-transfer e-mail, stored encrypted.</summary>
 	public const string DATA_INHERIT_ACCOUNT_ID = "DATA_INHERIT_ACCOUNT_ID";
 }

@@ -9,6 +9,9 @@ using UnityEngine;
 public class UserData
 {
 	public static string UUID = "uuid";
+	public static string INVITE_CODE = "invite_code";
+	public static string FIRST_LOGIN_DATE = "first_login_date";
+	public static string TUTORIAL_STATUS = "tutorial_status";
 
 	public const string FILE_NAME = "usr.db";
 

@@ -1,5 +1,5 @@
 // Stand-in for the game's server and CDN: an HTTP server on 127.0.0.1 that decrypts each request's "params" field with
-// the game's Pkcs7Encrypter, keeps its state in memory and answers JSON. Paths it has no handler for are served from
+// the game's Pkcs7Encrypter, keeps its state in memory and answers JSON; it tells the time and records the logs. Paths it has no handler for are served from
 // the files under cdn/. The first path segment, the original host that WWW_REDIRECT puts there, is dropped.
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ public partial class GameServer : IDisposable
 	readonly Dictionary<string, Func<Dictionary<string, string>, object>> _routes = new Dictionary<string, Func<Dictionary<string, string>, object>>();
 	readonly object _lock = new object();
 
-	/// <summary>What the server recorded: the requests that only leave a trace, one line each.</summary>
+	/// <summary>What the server recorded: the logs (/log/&lt;name&gt;) and the requests that only leave a trace, one line each.</summary>
 	public readonly List<string> log = new List<string>();
 
 	/// <summary>The server's clock: the real one unless set.</summary>
@@ -37,6 +37,7 @@ public partial class GameServer : IDisposable
 		string setTime = Environment.GetEnvironmentVariable("GAME_SERVER_TIME");
 		if (!string.IsNullOrEmpty(setTime))
 			time = DateTime.ParseExact(setTime, "yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture);
+		_routes["/time/now"] = p => Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE, ("time", now.ToString(TimeManager.FORMAT)));
 		AddFriendRoutes();
 		AddDataInheritRoutes();
 		_listener.Prefixes.Add(url + "/");
@@ -77,7 +78,15 @@ public partial class GameServer : IDisposable
 		byte[] body;
 		try
 		{
-			if (_routes.TryGetValue(path, out Func<Dictionary<string, string>, object> route))
+			if (path.StartsWith("/log/"))
+			{
+				Dictionary<string, string> form = ReadForm(context.Request);
+				form.Remove("params");
+				lock (_lock)
+					log.Add(path.Substring(5) + " " + string.Join(" ", form.Select(f => f.Key + "=" + f.Value)));
+				body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE)));
+			}
+			else if (_routes.TryGetValue(path, out Func<Dictionary<string, string>, object> route))
 			{
 				Dictionary<string, string> form = ReadForm(context.Request);
 				object answer;

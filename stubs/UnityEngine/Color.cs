@@ -20,6 +20,8 @@ namespace UnityEngine
 
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
 
+		public static Color black { get { return new Color(0, 0, 0, 1); } }
+
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
 
 		public override string ToString()

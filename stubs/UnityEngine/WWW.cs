@@ -35,6 +35,12 @@ namespace UnityEngine
 
 		public string error { get { return task.Result.error; } }
 
+		/// <summary>The downloaded stand-in bundle, its main asset named after the URL's last segment.</summary>
+		public AssetBundle assetBundle
+		{
+			get { return error == null ? AssetBundle.Read(url.Substring(url.LastIndexOf('/') + 1), bytes) : null; }
+		}
+
 		internal bool WaitDone()
 		{
 			task.Wait(TimeSpan.FromSeconds(30));

@@ -1,0 +1,42 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Asset bundles downloaded from the CDN (ConstantValue.SERVER_ASSETS_URL), kept by their path.
+/// </summary>
+public class ServerAssets : MonoBehaviour
+{
+	static ServerAssets _instance;
+
+	readonly Dictionary<string, AssetBundle> _bundles = new Dictionary<string, AssetBundle>();
+
+	public static ServerAssets GetInstance()
+	{
+		if (!_instance)
+		{
+			GameObject go = GameObject.Find("ServerAssets");
+			_instance = go != null ? go.GetComponent<ServerAssets>() : new GameObject("ServerAssets").AddComponent<ServerAssets>();
+		}
+		return _instance;
+	}
+
+	/// <summary>Downloads the bundle at url once; a failed download leaves none.</summary>
+	public IEnumerator LoadTargetObject(string url)
+	{
+		if (_bundles.ContainsKey(url))
+			yield break;
+		WWW www = new WWW(ConstantValue.SERVER_ASSETS_URL + url);
+		yield return www;
+		if (www.error != null)
+			DebugLogger.LogError("LoadTargetObject " + url + ": " + www.error);
+		else
+			_bundles[url] = www.assetBundle;
+	}
+
+	public AssetBundle GetTargetObject(string url)
+	{
+		AssetBundle bundle;
+		return _bundles.TryGetValue(url, out bundle) ? bundle : null;
+	}
+}
