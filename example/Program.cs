@@ -76,6 +76,8 @@ static class Program
 	/// <summary>Presses, releases, taps, types into or sends a message to an object, as NGUI's camera and the keyboard do.</summary>
 	static void Act(string command, GameObject target, string arg)
 	{
+		if (command != "type" && command != "call")
+			target = Hit(target);
 		if (target.collider != null && !target.collider.enabled && command != "type" && command != "call")
 		{
 			Console.WriteLine(target.name + " takes no taps");
@@ -108,6 +110,15 @@ static class Program
 				Console.WriteLine("Unknown command " + command);
 				break;
 		}
+	}
+
+	/// <summary>What a tap on the object hits: the object, or the first object under it that has a collider.</summary>
+	static GameObject Hit(GameObject go)
+	{
+		if (go.collider != null)
+			return go;
+		BoxCollider box = go.GetComponentsInChildren<BoxCollider>().FirstOrDefault();
+		return box != null ? box.gameObject : go;
 	}
 
 	/// <summary>Prints every active object with its label text, sprite name or texture.</summary>

@@ -74,7 +74,7 @@ public class ButtonTests : GameTest
 	[Fact]
 	public void UIButtonSEPlaysOnItsTriggerOnly()
 	{
-		GameObject button = Load("WindowItems/UILabelButton");
+		GameObject button = Load("WindowItems/UILabelButton").transform.Find("TextButton").gameObject;
 		UIButtonSE se = button.GetComponent<UIButtonSE>();
 		Tap(button);
 		Assert.Equal(1, Sounds("Positive"));

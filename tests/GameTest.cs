@@ -52,9 +52,11 @@ public abstract class GameTest : IDisposable
 		return GameObject.Find(path).GetComponent<UILabel>().text;
 	}
 
-	/// <summary>A tap as NGUI's camera sends it: press, a frame, release and click.</summary>
+	/// <summary>A tap as NGUI's camera sends it to the collider at or under the object: press, a frame, release and click.</summary>
 	protected static void Tap(GameObject go)
 	{
+		if (go.collider == null && go.GetComponentInChildren<BoxCollider>() != null)
+			go = go.GetComponentInChildren<BoxCollider>().gameObject;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		Player.Frame();
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);

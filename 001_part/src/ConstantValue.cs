@@ -9,8 +9,18 @@ public static class ConstantValue
 	/// <summary>The base URL of the CDN that serves the asset bundles.</summary>
 	public const string SERVER_ASSETS_URL = "http://cdn.game.example/";
 
-	/// <summary>This app's version, sent with every web API request.</summary>
+	/// <summary>This app's version, sent with every web API request, and its major part.</summary>
 	public const string CLIENT_VERSION = "1.0.0";
+	public const string MAJOR_VERSION = "1";
+
+	/// <summary>The popup window styles: the tutorial one and the system one.</summary>
+	public const string TUTORIAL_WINDOW = "TutorialWindow";
+	public const string SYSTEM_WINDOW = "SystemWindow";
+	public static readonly UnityEngine.Vector3 TUTORIAL_WINDOW_SCALE = new UnityEngine.Vector3(560, 360, 1);
+	public static readonly UnityEngine.Vector3 SYSTEM_WINDOW_SCALE = new UnityEngine.Vector3(600, 300, 1);
+
+	/// <summary>PlayerPrefs key set once a save has been retrieved from the server.</summary>
+	public const string DATA_INHERIT_SUCCEEDED = "DATA_INHERIT_SUCCEEDED";
 
 	public const string ADMOB_PUBLISHED_ID = "a1b2c3d4e5f6a7b";
 

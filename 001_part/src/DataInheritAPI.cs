@@ -37,6 +37,23 @@ public static class DataInheritAPI
 		return Post("upload", "uuid", uuid, "key", hashKey, "data", System.Convert.ToBase64String(data));
 	}
 
+	/// <summary>Answers the uploaded save's bytes, or a JSON object with an encrypted error_code.</summary>
+	public static WWW DownloadUserData(string email, string password)
+	{
+		return Post("download", "email", email, "password", password);
+	}
+
+	/// <summary>Answers the key the save was uploaded with.</summary>
+	public static WWW IsValidData(string email)
+	{
+		return Post("is_valid", "email", email);
+	}
+
+	public static WWW UpdateUserDataSucceded(string uuid)
+	{
+		return Post("succeeded", "uuid", uuid);
+	}
+
 	public static WWW ForgotUserInfoForDataInherit(string email, string language)
 	{
 		return Post("forgot", "email", email, "language", language);

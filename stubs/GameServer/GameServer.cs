@@ -38,6 +38,7 @@ public partial class GameServer : IDisposable
 		if (!string.IsNullOrEmpty(setTime))
 			time = DateTime.ParseExact(setTime, "yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture);
 		_routes["/time/now"] = p => Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE, ("time", now.ToString(TimeManager.FORMAT)));
+		_routes["/app/version"] = p => Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE, ("latest_version", ConstantValue.CLIENT_VERSION));
 		AddFriendRoutes();
 		AddDataInheritRoutes();
 		_listener.Prefixes.Add(url + "/");

@@ -21,6 +21,11 @@ namespace UnityEngine
 			File.WriteAllText(file, JsonSerializer.Serialize(prefs));
 		}
 
+		public static void SetInt(string key, int value)
+		{
+			SetString(key, value.ToString());
+		}
+
 		public static string GetString(string key)
 		{
 			return Read().TryGetValue(key, out string value) ? value : "";
