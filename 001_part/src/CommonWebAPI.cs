@@ -14,6 +14,11 @@ public static class CommonWebAPI
 		return new WWW(GetWebApiString() + path, form);
 	}
 
+	public static WWW EnhancementWriteLog(int consumeEnergy, string getSoldier)
+	{
+		return WriteLog("/log/enhancement", ",\"consume_energy\":\"" + consumeEnergy + "\",\"get_soldier\":\"" + getSoldier + "\"");
+	}
+
 	public static WWW TutorialWriteLog()
 	{
 		return WriteLog("/log/tutorial", "");

@@ -12,6 +12,10 @@ public class UserData
 	public static string INVITE_CODE = "invite_code";
 	public static string FIRST_LOGIN_DATE = "first_login_date";
 	public static string TUTORIAL_STATUS = "tutorial_status";
+	public static string ENERGY = "energy";
+	public static string SORT_TYPE = "sort_type";
+	public static string LAST_PLAY_STAGE = "last_play_stage";
+	public static string CLEARED_STAGE_COUNT = "cleared_stage_count";
 
 	public const string FILE_NAME = "usr.db";
 
@@ -58,6 +62,16 @@ public class UserData
 		SqliteCommand command = Command("UPDATE user_data SET " + column + " = $value");
 		command.Parameters.AddWithValue("$value", value);
 		command.ExecuteNonQuery();
+	}
+
+	public int GetEnergy()
+	{
+		return int.Parse(GetColumn(ENERGY));
+	}
+
+	public void AddEnergy(int value)
+	{
+		Add(ENERGY, value);
 	}
 
 	public void Add(string column, int value)

@@ -145,6 +145,22 @@ public class FiveRocksManager
 	}
 	
 	/// <summary>
+	/// 最後にプレイしたステージを返します.
+	/// </summary>
+	public string GetUserLastPlayStage()
+	{
+		return UserData.GetInstance().GetColumn(UserData.LAST_PLAY_STAGE);
+	}
+
+	/// <summary>
+	/// クリアしたステージ数を返します.
+	/// </summary>
+	public string GetStageProgressString()
+	{
+		return UserData.GetInstance().GetColumn(UserData.CLEARED_STAGE_COUNT);
+	}
+
+	/// <summary>
 	/// 任意のイベントを送信します.
 	/// </summary>
     public void TrackEvent(string category, string eventName, int amount)

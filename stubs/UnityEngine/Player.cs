@@ -44,10 +44,11 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 			foreach (Invoke i in invokes.ToArray())
 			{
-				if (i.owner.gameObject == null || Time.time < i.at)
-					continue;
-				i.at += i.repeatRate;
-				Messages.Call(i.owner, i.methodName, null);
+				while (invokes.Contains(i) && i.owner.gameObject != null && Time.time >= i.at)
+				{
+					i.at += i.repeatRate;
+					Messages.Call(i.owner, i.methodName, null);
+				}
 			}
 			foreach (Behaviour b in Running())
 				Messages.Call(b, "OnGUI", null);
