@@ -140,8 +140,8 @@ static class Program
 			line += " \"" + label.text + "\"";
 		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
 			line += " sprite=" + sprite.spriteName;
-		if (texture != null && texture.material != null && texture.material.mainTexture != null)
-			line += " texture=" + texture.material.mainTexture.name;
+		if (texture != null && texture.material != null)
+			line += texture.material.mainTexture != null ? " texture=" + texture.material.mainTexture.name : " material=" + texture.material.name;
 		Console.WriteLine(line);
 		foreach (Transform child in t)
 			Show(child, depth + 1);

@@ -79,7 +79,7 @@ public class TeamEnhance : WindowBase {
 	public override void ChangeOrientation (bool isPortrait){
 	}
 	
-	public override void SetCharacter(){
+	public virtual void SetCharacter(){
 		List<CharacterStatusParameter> characters = UserCharacter.instance.Characters();
 		UserCharacter.instance.Sort();
 
@@ -87,11 +87,11 @@ public class TeamEnhance : WindowBase {
 		grid.ChangeOrientation (UIRootManager.GetInstance().isPortrait);
 	}
 
-	public override void OnSortPanel(){
+	public virtual void OnSortPanel(){
 		sortPanel.StartCoroutine(sortPanel.Show());
 	}
 
-	public override IEnumerator OnSort (GameObject go){
+	public virtual IEnumerator OnSort (GameObject go){
 		// go.name must be a SortType name, matched ignoring case; otherwise Enum.Parse throws.
 		UserCharacter.SortType sortType = (UserCharacter.SortType)Enum.Parse(typeof(UserCharacter.SortType), go.name, true);
 		UserCharacter.instance.Sort(sortType);
@@ -104,7 +104,7 @@ public class TeamEnhance : WindowBase {
 		sortPanel.OneButtonClick (go.name);
 	}
 
-	public override void OnNext (){
+	public virtual void OnNext (){
 		List<CharacterStatusParameter> characters = UserCharacter.instance.Characters();
 
 		// Moves only if a later page has items. With 70 characters, offset 35 stays put because 70
@@ -114,7 +114,7 @@ public class TeamEnhance : WindowBase {
 			StartCoroutine(grid.UpdateItems(characters, offset, limit, after));
 		}
 	}
-	public override void OnPrevious (){
+	public virtual void OnPrevious (){
 		List<CharacterStatusParameter> characters = UserCharacter.instance.Characters();
 
 		// Never goes below offset 0.
@@ -123,7 +123,7 @@ public class TeamEnhance : WindowBase {
 			StartCoroutine(grid.UpdateItems(characters, offset, limit, after));
 		}
 	}
-	public override void OnClick (GameObject go){
+	public virtual void OnClick (GameObject go){
 		SoundManager.GetInstance().PlaySE(SoundEffect.Positive);
 
 		// The item's name is the character ID that the next window reads.
@@ -132,7 +132,7 @@ public class TeamEnhance : WindowBase {
         CommonViewManager.GetInstance().backTitle = WindowState.State.TeamEnhance;
 	}
 
-	public override void OnLongPress(GameObject go){
+	public virtual void OnLongPress(GameObject go){
 		SoundManager.GetInstance().PlaySE(SoundEffect.Positive);
 		TemporaryData.GetInstance().selectedCharacterStatusParameter = UserCharacter.instance.GetCharacterStatusParameter(go.name);
 		CommonViewManager.GetInstance().backTitle = WindowState.State.TeamEnhance;

@@ -13,6 +13,7 @@ public class UserData
 	public static string FIRST_LOGIN_DATE = "first_login_date";
 	public static string TUTORIAL_STATUS = "tutorial_status";
 	public static string ENERGY = "energy";
+	public static string CHARACTER_COUNT_LIMIT = "character_count_limit";
 	public static string SORT_TYPE = "sort_type";
 	public static string LAST_PLAY_STAGE = "last_play_stage";
 	public static string CLEARED_STAGE_COUNT = "cleared_stage_count";

@@ -1,0 +1,17 @@
+/// <summary>
+/// What one window hands to the next: the selected character, area and stage.
+/// </summary>
+public class TemporaryData
+{
+	static TemporaryData _instance;
+
+	public string selectedCharacter;
+	public CharacterStatusParameter selectedCharacterStatusParameter;
+
+	public static TemporaryData GetInstance()
+	{
+		if (_instance == null)
+			_instance = new TemporaryData();
+		return _instance;
+	}
+}
