@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// The views shared by every window: the header, the window title and the loading indicator (the prefab
+/// The views shared by every window: the header with the funds, the window title and the loading indicator (the prefab
 /// Common/CommonView), and the title of the window the back button returns to.
 /// </summary>
 public class CommonViewManager : MonoBehaviour
@@ -12,6 +12,8 @@ public class CommonViewManager : MonoBehaviour
 	public GameObject header;
 	public GameObject windowTitle;
 	public GameObject loadingIndicator;
+	public UILabel gemLabel;
+	public UILabel energyLabel;
 	public WindowState.State backTitle;
 
 	public static CommonViewManager GetInstance()

@@ -19,6 +19,16 @@ public static class CommonWebAPI
 		return WriteLog("/log/enhancement", ",\"consume_energy\":\"" + consumeEnergy + "\",\"get_soldier\":\"" + getSoldier + "\"");
 	}
 
+	public static WWW RecoveryActionPointButtonByGEMWriteLog(int consumeGem)
+	{
+		return WriteLog("/log/recovery_action_point", ",\"paid_type\":\"gem\",\"consume\":\"" + consumeGem + "\"");
+	}
+
+	public static WWW RecoveryActionPointButtonByEnergyWriteLog(int consumeEnergy)
+	{
+		return WriteLog("/log/recovery_action_point", ",\"paid_type\":\"energy\",\"consume\":\"" + consumeEnergy + "\"");
+	}
+
 	public static WWW TutorialWriteLog()
 	{
 		return WriteLog("/log/tutorial", "");

@@ -28,6 +28,13 @@ public static class ConstantValue
 	public const string PARTY_TRACK_APP_KEY_AND = "0123456789abcdef0123456789abcdef";
 	public const int EVENT_TUTORIAL_AND = 5678;
 
+	/// <summary>Action points: the hearts shown, the most that can be held and the seconds one heart takes to recover;
+	/// an absence longer than MAX_RECOVER_ACTION_POINT x 60 hearts' time is not taken at face value.</summary>
+	public const int MAX_SHOWED_ACTION_POINT = 5;
+	public const int MAX_ACTION_POINT = 10;
+	public const int ONE_AP_RECOVERY_SECONDS = 600;
+	public const int MAX_RECOVER_ACTION_POINT = 5;
+
 	/// <summary>PlayerPrefs key of the registered data-transfer e-mail, stored encrypted.</summary>
 	public const string DATA_INHERIT_ACCOUNT_ID = "DATA_INHERIT_ACCOUNT_ID";
 }

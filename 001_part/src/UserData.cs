@@ -13,6 +13,9 @@ public class UserData
 	public static string FIRST_LOGIN_DATE = "first_login_date";
 	public static string TUTORIAL_STATUS = "tutorial_status";
 	public static string ENERGY = "energy";
+	public static string GEM = "gem";
+	public static string ACTION_POINT = "action_point";
+	public static string ACTION_POINT_UPDATE_DATE = "action_point_update_date";
 	public static string CHARACTER_COUNT_LIMIT = "character_count_limit";
 	public static string SORT_TYPE = "sort_type";
 	public static string LAST_PLAY_STAGE = "last_play_stage";
@@ -63,6 +66,16 @@ public class UserData
 		SqliteCommand command = Command("UPDATE user_data SET " + column + " = $value");
 		command.Parameters.AddWithValue("$value", value);
 		command.ExecuteNonQuery();
+	}
+
+	public int GetGEM()
+	{
+		return int.Parse(GetColumn(GEM));
+	}
+
+	public void ReduceGEM(int value)
+	{
+		Add(GEM, -value);
 	}
 
 	public int GetEnergy()

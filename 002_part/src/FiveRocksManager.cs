@@ -169,6 +169,14 @@ public class FiveRocksManager
     }
     
 	/// <summary>
+	/// 値付きの任意のイベントを送信します.
+	/// </summary>
+    public void TrackEvent(string category, string eventName, string param1, string param2, string value1Name, long value1, string value2Name, long value2)
+    {
+        FiveRocksUnity.FiveRocks.TrackEvent(category, eventName, param1, param2, value1Name, value1, value2Name, value2);
+    }
+
+	/// <summary>
 	/// 任意のイベントを送信します.
 	/// </summary>
     public void TrackEvent(string category, string eventName, string param1, string param2)

@@ -21,6 +21,10 @@ public partial class GameServer : IDisposable
 	/// <summary>What the server recorded: the logs (/log/&lt;name&gt;) and the requests that only leave a trace, one line each.</summary>
 	public readonly List<string> log = new List<string>();
 
+	/// <summary>The action-point recovery settings: paid in energy (1) or gems (2), and the price per point.</summary>
+	public int recoveryPaidType = 2;
+	public int recoveryPrice = 10;
+
 	/// <summary>The server's clock: the real one unless set.</summary>
 	public DateTime? time;
 
@@ -39,6 +43,7 @@ public partial class GameServer : IDisposable
 			time = DateTime.ParseExact(setTime, "yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture);
 		_routes["/time/now"] = p => Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE, ("time", now.ToString(TimeManager.FORMAT)));
 		_routes["/app/version"] = p => Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE, ("latest_version", ConstantValue.CLIENT_VERSION));
+		_routes["/ranking/action_point"] = p => Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE, ("recovery_paid_type", recoveryPaidType), ("recovery_price", recoveryPrice));
 		AddFriendRoutes();
 		AddDataInheritRoutes();
 		_listener.Prefixes.Add(url + "/");

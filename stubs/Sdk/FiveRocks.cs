@@ -44,5 +44,10 @@ namespace FiveRocksUnity
 		{
 			Print("TrackEvent", category, name, parameter1, parameter2, value);
 		}
+
+		public static void TrackEvent(string category, string name, string parameter1, string parameter2, string value1Name, long value1, string value2Name, long value2)
+		{
+			Print("TrackEvent", category, name, parameter1, parameter2, value1Name, value1, value2Name, value2);
+		}
 	}
 }
