@@ -9,6 +9,9 @@ public static class ConstantValue
 	/// <summary>The base URL of the CDN that serves the asset bundles.</summary>
 	public const string SERVER_ASSETS_URL = "http://cdn.game.example/";
 
+	/// <summary>The CDN path of the characters' thumbnail bundles, followed by the character id.</summary>
+	public const string URL_CHARACTER_THUMBNAIL = "Character/Thumbnail/";
+
 	/// <summary>This app's version, sent with every web API request, and its major part.</summary>
 	public const string CLIENT_VERSION = "1.0.0";
 	public const string MAJOR_VERSION = "1";

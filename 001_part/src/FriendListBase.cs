@@ -55,7 +55,7 @@ public class FriendListBase : WindowBase
 	protected HashSet<string> _characterIDList =  new HashSet<string>();
 	protected List<UnityEngine.BoxCollider> _itemColliders =  new List<UnityEngine.BoxCollider>();
 	protected List<UnityEngine.BoxCollider> _friendFaceColliders =  new List<UnityEngine.BoxCollider>();
-	protected override    void EnablePageGOs(bool isEnable)
+	protected virtual    void EnablePageGOs(bool isEnable)
 	{
 		if (isEnable)
 		{
@@ -68,7 +68,7 @@ public class FriendListBase : WindowBase
 			this.scrollBarGO.active = false;
 		}
 	}
-	protected override    void EnableBoxColliders(bool isEnable)
+	protected virtual    void EnableBoxColliders(bool isEnable)
 	{
 		DebugLogger.Log("EnableBoxColliders");
 		UnityEngine.BoxCollider collider = null;
@@ -99,12 +99,12 @@ public class FriendListBase : WindowBase
 			UnityRuntimeServices.Update(enumerator2, faceCollider);
 		}
 	}
-	protected override    void PreparePrefabs()
+	protected virtual    void PreparePrefabs()
 	{
 		this._friendItemPrb = (UnityEngine.GameObject)UnityEngine.Resources.Load("WindowItems/FriendList/FriendListItem");
 		this._characterGridItemPrb = (UnityEngine.GameObject)UnityEngine.Resources.Load("WindowItems/CharacterGridItem");
 	}
-	protected override    void SetupFriendItem(int i)
+	protected virtual    void SetupFriendItem(int i)
 	{
 		UnityEngine.GameObject friendItemGO = NGUITools.AddChild(this.friendItemsGridGO, this._friendItemPrb);
 		// The face is a child of the list item; ShowFriendDetailForFace and ShowFriendParams
@@ -138,7 +138,7 @@ public class FriendListBase : WindowBase
 		this._itemColliders.Add(boxCollider);
 		UIButtonMessageComponent.target = this.gameObject;
 	}
-	protected override    IEnumerator SetupFriends()
+	protected virtual    IEnumerator SetupFriends()
 	{
 		CommonViewManager.GetInstance().ShowLoadingIndicator();
 		// Index of the first friend on the current page; page 3 starts at 20 and covers entries 20
@@ -179,7 +179,7 @@ public class FriendListBase : WindowBase
 		}
 		CommonViewManager.GetInstance().HideLoadingIndicator();
 	}
-	protected override    IEnumerator SetupFaceImage(FriendListItemData friendListItemData, FriendListItem friendListItem, UnityEngine.GameObject friendItemGO)
+	protected virtual    IEnumerator SetupFaceImage(FriendListItemData friendListItemData, FriendListItem friendListItem, UnityEngine.GameObject friendItemGO)
 	{
 		String characterID = friendListItemData.characterID;
 		UITexture characterFaceTex = friendListItem.GetFriendTexture();
@@ -196,7 +196,7 @@ public class FriendListBase : WindowBase
 			this.SetTexture(characterFaceTex, texture);
 		}
 	}
-	public override IEnumerator SetServerAsset(string characterID, UITexture characterFaceTex)
+	public virtual IEnumerator SetServerAsset(string characterID, UITexture characterFaceTex)
 	{
 		ServerAssets serverAssets = ServerAssets.GetInstance();
 		// With no target texture nothing is loaded and the key is not recorded.
@@ -217,7 +217,7 @@ public class FriendListBase : WindowBase
 			}
 		}
 	}
-	public override void SetTexture(UITexture characterFaceTexture, UnityEngine.Texture texture)
+	public virtual void SetTexture(UITexture characterFaceTexture, UnityEngine.Texture texture)
 	{
 		// A new material per call keeps each face's texture separate; with one shared material,
 		// setting mainTexture would change every face using it.
@@ -226,7 +226,7 @@ public class FriendListBase : WindowBase
 		characterFaceTexture.material = tempMaterial;
 		tempMaterial = null;
 	}
-	protected override    IEnumerator GoPrev()
+	protected virtual    IEnumerator GoPrev()
 	{
 		// The guard stops paging below 1 even if the button collider is still on.
 		if (this._currentPage == 1) yield break;
@@ -239,7 +239,7 @@ public class FriendListBase : WindowBase
 		yield return StartCoroutine(SetupFriends());
 		EnableBoxColliders(true);
 	}
-	protected override    IEnumerator GoNext()
+	protected virtual    IEnumerator GoNext()
 	{
 		DebugLogger.Log(this._currentPage);
 		DebugLogger.Log(this._maxPage);
@@ -252,18 +252,18 @@ public class FriendListBase : WindowBase
 		yield return StartCoroutine(this.SetupFriends());
 		EnableBoxColliders(true);
 	}
-	public override    void MakePrevActiveButton(bool isActive)
+	public virtual    void MakePrevActiveButton(bool isActive)
 	{
 		// An inactive button is grey and its collider is off, so it cannot be pressed.
 		this.prevButtonSprite.color = !isActive? (UnityEngine.Color.gray) : (UnityEngine.Color.white);
 		this.prevButtonCollider.enabled = isActive;
 	}
-	public override    void MakeNextActiveButton(bool isActive)
+	public virtual    void MakeNextActiveButton(bool isActive)
 	{
 		this.nextButtonSprite.color = !isActive? (UnityEngine.Color.gray) : (UnityEngine.Color.white);
 		this.nextButtonCollider.enabled = isActive;
 	}
-	protected override    void InitializePages()
+	protected virtual    void InitializePages()
 	{
 		// Start at page 1 of 1 until FinishCreateFriendList knows the real count.
 		this._currentPage = 1;
@@ -271,10 +271,10 @@ public class FriendListBase : WindowBase
 		this.currentPageCountLabel.text =  "1";
 		this.maxPageCountLabel.text =  "1";
 	}
-	protected override    void SetZeroErrorMessage()
+	protected virtual    void SetZeroErrorMessage()
 	{
 	}
-	protected override    void FinishCreateFriendList()
+	protected virtual    void FinishCreateFriendList()
 	{
 		DebugLogger.Log("FinishCreateFriendList()");
 		// The test flag forces an empty list once, then clears itself so later rebuilds use real
@@ -308,7 +308,7 @@ public class FriendListBase : WindowBase
 	public override    void ChangeOrientation(bool isPortrait)
 	{
 	}
-	public override    void ShowFriendParams(UnityEngine.GameObject go)
+	public virtual    void ShowFriendParams(UnityEngine.GameObject go)
 	{
 		DebugLogger.Log("ShowFriendParams");
 		SoundManager.GetInstance().PlaySE(SoundEffect.Positive);
@@ -329,7 +329,7 @@ public class FriendListBase : WindowBase
 			dialogManager.Open(dialogData , false);
 		}
 	}
-	protected override    void ShowFriendDetailForFace(UnityEngine.GameObject go)
+	protected virtual    void ShowFriendDetailForFace(UnityEngine.GameObject go)
 	{
 		FriendListBase self_ = this;
 		DebugLogger.Log("ShowFriendDetailForFace()");
@@ -340,7 +340,7 @@ public class FriendListBase : WindowBase
 			WindowState.GetInstance().ChangeStateTo(self_.nextWindowState);
 		} else self_.OpenVersionErrDialog();
 	}
-	protected override    void ShowFriendDetail(UnityEngine.GameObject go)
+	protected virtual    void ShowFriendDetail(UnityEngine.GameObject go)
 	{
 		FriendListBase self_ = this;
 		DebugLogger.Log("ShowFriendDetail()");
@@ -351,7 +351,7 @@ public class FriendListBase : WindowBase
 			WindowState.GetInstance().ChangeStateTo(self_.nextWindowState);
 		} else self_.OpenVersionErrDialog();
 	}
-	protected override    void SetFortifyMaxLevel(string gwTypeStr, int gwLevel, FriendListItemData friendListItemData)
+	protected virtual    void SetFortifyMaxLevel(string gwTypeStr, int gwLevel, FriendListItemData friendListItemData)
 	{
 		CharacterParameter characterParameter = CharacterParameterMst.GetInstance().GetParameter(gwTypeStr, gwLevel);
 		int fortifyMaxLevel = characterParameter.fortifyMaxLevel;
@@ -369,7 +369,7 @@ public class FriendListBase : WindowBase
 		dialogData.centerButtonSoundEffect = SoundEffect.Positive;
 		dialogManager.Open(dialogData , false);
 	}
-	protected override    void CloseDialog()
+	protected virtual    void CloseDialog()
 	{
 		this._dialogManager.Complete();
 	}

@@ -1,5 +1,5 @@
 /// <summary>
-/// What one window hands to the next: the selected character, area and stage.
+/// What one window hands to the next: the selected character, friend, area and stage.
 /// </summary>
 public class TemporaryData
 {
@@ -7,6 +7,7 @@ public class TemporaryData
 
 	public string selectedCharacter;
 	public CharacterStatusParameter selectedCharacterStatusParameter;
+	public FriendListItemData selectedFriend;
 
 	public static TemporaryData GetInstance()
 	{

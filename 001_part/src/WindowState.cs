@@ -20,6 +20,7 @@ public class WindowState : MonoBehaviour
 		TeamEnhance,
 		TeamEnhanceExecute,
 		FriendSelect,
+		TeamConfirm,
 		StageSelect,
 		LimitedAreaSelect,
 		SpecialStageSelect,

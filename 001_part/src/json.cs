@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.Json;
 
 /// <summary>
@@ -10,6 +11,17 @@ public class json
 	public static json fromString(string s)
 	{
 		return new json { _root = JsonDocument.Parse(s).RootElement };
+	}
+
+	/// <summary>The objects of the array at key; empty when the key is absent.</summary>
+	public List<json> getList(string key)
+	{
+		List<json> list = new List<json>();
+		JsonElement value;
+		if (_root.ValueKind == JsonValueKind.Object && _root.TryGetProperty(key, out value))
+			foreach (JsonElement item in value.EnumerateArray())
+				list.Add(new json { _root = item });
+		return list;
 	}
 
 	/// <summary>The value of key as text (numbers as written); null when the key is absent.</summary>

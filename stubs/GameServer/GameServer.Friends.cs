@@ -34,6 +34,23 @@ public partial class GameServer
 		}
 	}
 
+	/// <summary>Makes n friends for the user, leading with the game's characters in turn, the last on a newer client.</summary>
+	public void AddFriends(string uuid, int n)
+	{
+		string[] leaders = { "11000101", "11000301", "11000901", "11001501" };
+		User user = AddUser(uuid, null);
+		for (int i = 0; i < n; i++)
+		{
+			User friend = AddUser("friend-" + i, "Friend " + i);
+			friend.gw_type = leaders[i % leaders.Length];
+			friend.gw_level = (1 + i % 10).ToString();
+			friend.gw_strength = (100 * (i + 1)).ToString();
+			friend.client_version = i == n - 1 ? "9.0.0" : ConstantValue.CLIENT_VERSION;
+			user.friends.Add(friend);
+			friend.friends.Add(user);
+		}
+	}
+
 	static object Entry(User u)
 	{
 		return new { u.invite_code, u.name, u.gw_type, u.gw_level, u.gw_strength, u.client_version };

@@ -146,10 +146,14 @@ public partial class GameServer : IDisposable
 		return answer;
 	}
 
+	/// <summary>[port] [--friends uuid n]: the second option gives the user uuid n friends, the last one on a newer client.</summary>
 	static void Main(string[] args)
 	{
-		using (GameServer server = new GameServer(args.Length > 0 ? int.Parse(args[0]) : 0))
+		using (GameServer server = new GameServer(args.Length > 0 && args[0] != "--friends" ? int.Parse(args[0]) : 0))
 		{
+			int option = Array.IndexOf(args, "--friends");
+			if (option >= 0)
+				server.AddFriends(args[option + 1], int.Parse(args[option + 2]));
 			Console.WriteLine(server.url);
 			System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
 		}
