@@ -1,5 +1,5 @@
-// Test helper: each test starts from an empty scene at time 0, with its own persistent data folder and the console
-// captured.
+// Test helper: each test starts from an empty scene at time 0, with the game's singletons made anew, its own persistent
+// data folder and the console captured.
 using System;
 using System.IO;
 using UnityEngine;
@@ -16,6 +16,13 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Player.Reset();
+		SqliteManager.GetInstance().CloseAll();
+		foreach (System.Type type in typeof(UserData).Assembly.GetTypes())
+		{
+			System.Reflection.FieldInfo instance = type.GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+			if (instance != null && !type.IsGenericTypeDefinition)
+				instance.SetValue(null, null);
+		}
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
 		Console.SetOut(TextWriter.Synchronized(output));
 	}

@@ -9,6 +9,10 @@ public static class ConstantValue
 	/// <summary>The base URL of the CDN that serves the asset bundles.</summary>
 	public const string SERVER_ASSETS_URL = "http://cdn.game.example/";
 
+	/// <summary>How a limited area's open time is given: by open weekdays, or by a start and end date.</summary>
+	public const int LIMITED_TIME_TYPE_WEEK = 1;
+	public const int LIMITED_TIME_TYPE_DATE = 2;
+
 	/// <summary>The CDN path of the characters' thumbnail bundles, followed by the character id.</summary>
 	public const string URL_CHARACTER_THUMBNAIL = "Character/Thumbnail/";
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Asset bundles downloaded from the CDN (ConstantValue.SERVER_ASSETS_URL), kept by their path.
+/// Asset bundles (textures among them) downloaded from the CDN (ConstantValue.SERVER_ASSETS_URL), kept by their path.
 /// </summary>
 public class ServerAssets : MonoBehaviour
 {
@@ -32,6 +32,18 @@ public class ServerAssets : MonoBehaviour
 			DebugLogger.LogError("LoadTargetObject " + url + ": " + www.error);
 		else
 			_bundles[url] = www.assetBundle;
+	}
+
+	/// <summary>Downloads the texture bundle at url once.</summary>
+	public IEnumerator LoadTargetTexture(string url)
+	{
+		yield return StartCoroutine(LoadTargetObject(url));
+	}
+
+	public Texture GetTargetTexture(string url)
+	{
+		AssetBundle bundle = GetTargetObject(url);
+		return bundle == null ? null : bundle.mainAsset as Texture;
 	}
 
 	public AssetBundle GetTargetObject(string url)

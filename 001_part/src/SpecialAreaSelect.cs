@@ -126,7 +126,7 @@ public class SpecialAreaSelect : WindowBase
 	/// Adds a red countdown label under the button. Only DATE and WEEK types get a label and a
 	/// seconds entry; the countdown lists are indexed in step with the area list.
 	/// </summary>
-	protected override void AddTimePlate(GameObject areaButtonGO, StageData areaData)
+	protected virtual void AddTimePlate(GameObject areaButtonGO, StageData areaData)
 	{
 		int num = areaData.limitedTimeType;
 		GameObject original = (GameObject)Resources.Load("WindowItems/CommonLabel", typeof(GameObject));
@@ -162,7 +162,7 @@ public class SpecialAreaSelect : WindowBase
 		}
 	}
 
-	protected override void SetupSuccessPrepare()
+	protected virtual void SetupSuccessPrepare()
 	{
 		// Starting the reference clock here makes the first Update tick measure from setup.
 		_prevTime = Time.realtimeSinceStartup;
@@ -182,7 +182,7 @@ public class SpecialAreaSelect : WindowBase
 	/// before diffing with the server's latest time. limitedTime needs at least one '_'. This
 	/// always returns null.
 	/// </summary>
-	protected override string SetTimeLeftForDate(UILabel label, StageData areaData)
+	protected virtual string SetTimeLeftForDate(UILabel label, StageData areaData)
 	{
 		string lastestTime = _timeManager.lastestTime;
 		string[] array = areaData.limitedTime.Split('_');
@@ -193,7 +193,7 @@ public class SpecialAreaSelect : WindowBase
 		return null;
 	}
 
-	protected override void SetTimeLeftForWeek(UILabel label)
+	protected virtual void SetTimeLeftForWeek(UILabel label)
 	{
 		// For weekly areas the countdown runs to the next date boundary after the server's latest
 		// time.
@@ -207,7 +207,7 @@ public class SpecialAreaSelect : WindowBase
 	/// Index i of the area list, the label list and the seconds list must refer to the same area.
 	/// Values are clamped at 0, so an expired area shows the zero-seconds text.
 	/// </summary>
-	protected override void UpdateTimeLeft(int second)
+	protected virtual void UpdateTimeLeft(int second)
 	{
 		if (_enableAreaData == null)
 		{
@@ -229,7 +229,7 @@ public class SpecialAreaSelect : WindowBase
 	/// The button's GameObject name is its list index, so a tap handler can map it back to the
 	/// area. Each texture load is awaited before the next button is built.
 	/// </summary>
-	protected override System.Collections.IEnumerator CreateAreaButtons()
+	protected virtual System.Collections.IEnumerator CreateAreaButtons()
 	{
 		int i = 0;
 		while (i < _enableAreaData.Count)
@@ -263,7 +263,7 @@ public class SpecialAreaSelect : WindowBase
 	/// Only the largest whole unit is shown, truncated. For example, 90000 s gives 1 day, 7199 s
 	/// gives 1 hour and 59 s gives 59 seconds. Negative input falls into the seconds branch.
 	/// </summary>
-	protected override string GetTimeLeft(int second)
+	protected virtual string GetTimeLeft(int second)
 	{
 		string result = null;
 		if (second >= 86400)
@@ -288,20 +288,20 @@ public class SpecialAreaSelect : WindowBase
 		return result;
 	}
 
-	protected override void CreateNoAreaPopup(string noAreaMessage)
+	protected virtual void CreateNoAreaPopup(string noAreaMessage)
 	{
 		// Closing this dialog leads to the ranking window, not the main menu.
 		_dialogManager.OpenDialog(noAreaMessage, new CompilerGenerated.bcl(ReturnRankingWindow), Language.Get("COMMON_BTN_OK"), SoundEffect.Positive, null, false);
 	}
 
-	public override void ReturnToMainMenu()
+	public virtual void ReturnToMainMenu()
 	{
 		_dialogManager.Complete();
 		AdManager.GetInstance().Hide();
 		WindowState.GetInstance().ChangeStateTo(WindowState.State.MainMenu);
 	}
 
-	public override void ReturnRankingWindow()
+	public virtual void ReturnRankingWindow()
 	{
 		_dialogManager.Complete();
 		AdManager.GetInstance().Hide();
@@ -312,7 +312,7 @@ public class SpecialAreaSelect : WindowBase
 	/// Difficulty 0, 1 and 2 map to Easy, Normal and Hard. Any other value keeps the prefab's
 	/// sprite name.
 	/// </summary>
-	protected override void AddDifficultySprite(GameObject areaButtonGO, int difficulty)
+	protected virtual void AddDifficultySprite(GameObject areaButtonGO, int difficulty)
 	{
 		UISprite difficultySprite = NGUITools.AddChild(areaButtonGO, specialAreaSpritePrb).GetComponent<UISprite>();
 		difficultySprite.name = "Difficulty";
@@ -406,7 +406,7 @@ public class SpecialAreaSelect : WindowBase
 	/// This is an in-place O(n²) exchange sort. The order comes entirely from JudgeSort; this
 	/// class's JudgeSort returns false, so the list is left as is.
 	/// </summary>
-	protected override void SortByAreaIDAndDifficulty(List<StageData> list)
+	protected virtual void SortByAreaIDAndDifficulty(List<StageData> list)
 	{
 		StageData stageData = null;
 		for (int i = 0; i < list.Count; i++)
@@ -423,13 +423,13 @@ public class SpecialAreaSelect : WindowBase
 		}
 	}
 
-	protected override bool JudgeSort(int areaID1, int areaID2, int difficulty1, int difficulty2)
+	protected virtual bool JudgeSort(int areaID1, int areaID2, int difficulty1, int difficulty2)
 	{
 		DebugLogger.LogError("YOU HAVE TO OVERRIDE THIS FUNCTION TO JUDGE SORTING ORDER.");
 		return false;
 	}
 
-	protected override void DestroyAreaListObjects()
+	protected virtual void DestroyAreaListObjects()
 	{
 		// The DragPanelCollider child is kept. Object.Destroy is deferred to the end of the frame,
 		// so destroying while iterating the children works.
@@ -445,7 +445,7 @@ public class SpecialAreaSelect : WindowBase
 	/// <summary>
 	/// Unlike ReturnToMainMenu, this does not hide the ad.
 	/// </summary>
-	public override void OnTapReturnToMainMenu()
+	public virtual void OnTapReturnToMainMenu()
 	{
 		_dialogManager.Complete();
 		WindowState.GetInstance().ChangeStateTo(WindowState.State.MainMenu);

@@ -61,7 +61,7 @@ public class StageSelect : WindowBase
 		TapStage(go.name);
 	}
 
-	protected override void TapStage(string stageName)
+	protected virtual void TapStage(string stageName)
 	{
 		// Only the last character of the button name becomes the selected stage. For example,
 		// "Stage3" gives "3". An empty name makes the index -1.
@@ -70,7 +70,7 @@ public class StageSelect : WindowBase
 		WindowState.GetInstance().ChangeStateTo(WindowState.State.FriendSelect);
 	}
 
-	protected override void DestroyStageListObjects()
+	protected virtual void DestroyStageListObjects()
 	{
 		foreach (Transform item in stagesPanelGO.transform)
 		{

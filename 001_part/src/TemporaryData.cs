@@ -8,6 +8,10 @@ public class TemporaryData
 	public string selectedCharacter;
 	public CharacterStatusParameter selectedCharacterStatusParameter;
 	public FriendListItemData selectedFriend;
+	public int selectedArea;
+	public string selectedAreaType;
+	public int selectedDifficulty;
+	public string selectedStage;
 
 	public static TemporaryData GetInstance()
 	{

@@ -1,8 +1,8 @@
 // Part of the Unity stand-in: reads prefab text. One object a line, two spaces of indent a level:
 // "Name: ComponentType ...". A line "ComponentType.field = value" under an object sets that field; the value is a number,
 // true/false, "text", a path from the prefab root ("." for the root, "A/B" below it) giving the GameObject, Transform
-// or component of the field's type there, "Resources/path" for other assets (a texture, a material), or "a, b, c" for an
-// array, a list or a vector.
+// or component of the field's type there, "Resources/path" for an asset (a prefab, a texture, a material), or "a, b, c"
+// for an array, a list or a vector.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -73,7 +73,7 @@ namespace UnityEngine
 				return Enum.Parse(type, text);
 			if (type.IsPrimitive)
 				return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-			if (typeof(Object).IsAssignableFrom(type) && !typeof(GameObject).IsAssignableFrom(type) && !typeof(Component).IsAssignableFrom(type))
+			if (typeof(Object).IsAssignableFrom(type) && text.StartsWith("\""))
 				return Resources.Load(JsonSerializer.Deserialize<string>(text), type);
 			if (typeof(Object).IsAssignableFrom(type))
 			{
