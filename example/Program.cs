@@ -43,7 +43,7 @@ static class Program
 				continue;
 			string rest = words.Length > 1 ? words[1] : "";
 			string[] pathAndArg = rest.Split(new[] { ' ' }, 2);
-			GameObject target = words[0] == "wait" || words[0] == "pause" || words[0] == "resume" || words[0] == "show" || words[0] == "quit"
+			GameObject target = words[0] == "wait" || words[0] == "pause" || words[0] == "resume" || words[0] == "show" || words[0] == "quit" || words[0] == "gui"
 				? null : GameObject.Find(pathAndArg[0]);
 			switch (words[0])
 			{
@@ -58,6 +58,9 @@ static class Program
 					break;
 				case "show":
 					Show();
+					break;
+				case "gui":
+					GUI.Click(rest);
 					break;
 				default:
 					if (target == null)
@@ -96,6 +99,8 @@ static class Program
 				Act("press", target, arg);
 				Player.Frame();
 				Act("release", target, arg);
+				Vector3 pos = target.transform.WorldPosition();
+				FingerGestures.RaiseFingerUp(0, new Vector2(pos.x + Screen.width / 2f, pos.y + Screen.height / 2f), Player.Step);
 				break;
 			case "type":
 				UIInput input = target.GetComponentInChildren<UIInput>();

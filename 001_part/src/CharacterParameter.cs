@@ -12,6 +12,7 @@ public class CharacterParameter
 	public int fortifyMaxLevel;
 	public int fortifyEnergy;
 	public int buildRatioType;
+	public float specialEffectiveTime;
 	public string evolutionNextID;
 	public string[] evolutionMaterials = new string[0];
 

@@ -17,10 +17,11 @@ public class CharacterParameterMst
 	public static string FORTIFY_MAX_LEVEL = "fortify_max_level";
 	public static string FORTIFY_ENERGY = "fortify_energy";
 	public static string BUILD_RATIO_TYPE = "build_ratio_type";
+	public static string SPECIAL_EFFECTIVE_TIME = "special_effective_time";
 	public static string EVOLUTION_NEXT_ID = "evolution_next_id";
 	public static string EVOLUTION_MATERIALS = "evolution_materials";
 
-	static readonly string[] ALL_FIELDS = { CHARACTER_ID, NAME, RARITY, ATTACK, HP, FORTIFY_MAX_LEVEL, FORTIFY_ENERGY, BUILD_RATIO_TYPE, EVOLUTION_NEXT_ID, EVOLUTION_MATERIALS };
+	static readonly string[] ALL_FIELDS = { CHARACTER_ID, NAME, RARITY, ATTACK, HP, FORTIFY_MAX_LEVEL, FORTIFY_ENERGY, BUILD_RATIO_TYPE, SPECIAL_EFFECTIVE_TIME, EVOLUTION_NEXT_ID, EVOLUTION_MATERIALS };
 
 	static CharacterParameterMst _instance;
 
@@ -66,6 +67,7 @@ public class CharacterParameterMst
 				else if (field == FORTIFY_MAX_LEVEL) param.fortifyMaxLevel = int.Parse(value);
 				else if (field == FORTIFY_ENERGY) param.fortifyEnergy = int.Parse(value);
 				else if (field == BUILD_RATIO_TYPE) param.buildRatioType = int.Parse(value);
+				else if (field == SPECIAL_EFFECTIVE_TIME) param.specialEffectiveTime = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
 				else if (field == EVOLUTION_NEXT_ID) param.evolutionNextID = value;
 				else if (field == EVOLUTION_MATERIALS) param.evolutionMaterials = value.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(m => m.Trim()).ToArray();
 			}

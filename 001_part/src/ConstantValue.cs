@@ -16,6 +16,11 @@ public static class ConstantValue
 	/// <summary>The CDN path of the characters' thumbnail bundles, followed by the character id.</summary>
 	public const string URL_CHARACTER_THUMBNAIL = "Character/Thumbnail/";
 
+	/// <summary>The Resources path of the battle's projectile prefabs, and the CDN path of the enemies' animation bundles
+	/// followed by the enemy id.</summary>
+	public const string PROJECTILE_PATH = "GameMain/Projectile/";
+	public const string URL_ENEMY_ANIMATION = "Enemy/Animation/";
+
 	/// <summary>This app's version, sent with every web API request, and its major part.</summary>
 	public const string CLIENT_VERSION = "1.0.0";
 	public const string MAJOR_VERSION = "1";

@@ -10,6 +10,7 @@ public class ServerAssets : MonoBehaviour
 	static ServerAssets _instance;
 
 	readonly Dictionary<string, AssetBundle> _bundles = new Dictionary<string, AssetBundle>();
+	readonly HashSet<string> _loading = new HashSet<string>();
 
 	public static ServerAssets GetInstance()
 	{
@@ -21,13 +22,23 @@ public class ServerAssets : MonoBehaviour
 		return _instance;
 	}
 
-	/// <summary>Downloads the bundle at url once; a failed download leaves none.</summary>
+	/// <summary>Starts downloading the bundle at url ahead of its use.</summary>
+	public void AddAssetURL(string url)
+	{
+		StartCoroutine(LoadTargetObject(url));
+	}
+
+	/// <summary>Downloads the bundle at url once (a download under way is waited for); a failed download leaves none.</summary>
 	public IEnumerator LoadTargetObject(string url)
 	{
+		while (_loading.Contains(url))
+			yield return null;
 		if (_bundles.ContainsKey(url))
 			yield break;
+		_loading.Add(url);
 		WWW www = new WWW(ConstantValue.SERVER_ASSETS_URL + url);
 		yield return www;
+		_loading.Remove(url);
 		if (www.error != null)
 			DebugLogger.LogError("LoadTargetObject " + url + ": " + www.error);
 		else

@@ -10,15 +10,16 @@ CREATE TABLE character_mst (
 	fortify_max_level INTEGER NOT NULL,
 	fortify_energy INTEGER NOT NULL,
 	build_ratio_type INTEGER NOT NULL,
+	special_effective_time REAL NOT NULL DEFAULT 0,
 	evolution_next_id TEXT NOT NULL DEFAULT '',
 	evolution_materials TEXT NOT NULL DEFAULT ''
 );
 INSERT INTO character_mst VALUES
-	('11000101', 'Swordsman', 1, 100, 500, 10, 100, 1, '11000102', '11000301,11000102'),
-	('11000102', 'Knight', 2, 180, 900, 20, 200, 2, '', ''),
-	('11000301', 'Archer', 1, 120, 400, 10, 100, 1, '', ''),
-	('11000901', 'Mage', 1, 140, 350, 10, 120, 2, '', ''),
-	('11001501', 'Cheerleader', 1, 80, 450, 10, 100, 3, '', '');
+	('11000101', 'Swordsman', 1, 100, 500, 10, 100, 1, 0, '11000102', '11000301,11000102'),
+	('11000102', 'Knight', 2, 180, 900, 20, 200, 2, 0, '', ''),
+	('11000301', 'Archer', 1, 120, 400, 10, 100, 1, 0, '', ''),
+	('11000901', 'Mage', 1, 140, 350, 10, 120, 2, 0, '', ''),
+	('11001501', 'Cheerleader', 1, 80, 450, 10, 100, 3, 5, '', '');
 -- Soldiers 12000101 to 12000140 for the character box.
 WITH RECURSIVE n(i) AS (SELECT 1 UNION ALL SELECT i + 1 FROM n WHERE i < 40)
 INSERT INTO character_mst (character_id, name, rarity, attack, hp, fortify_max_level, fortify_energy, build_ratio_type)

@@ -37,6 +37,8 @@ namespace UnityEngine
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
 
+		public Camera camera { get { return GetComponent<Camera>(); } }
+
 		/// <summary>Active itself and all its parents, whether or not it is in the scene.</summary>
 		internal bool activeChain
 		{

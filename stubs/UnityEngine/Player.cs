@@ -1,5 +1,6 @@
 // Part of the Unity stand-in: the player loop, the host's own API (Frame, Run, Reset, Broadcast).
-// Each frame advances time by a fixed step, calls Start once, then Update, coroutines, invokes, OnGUI and deferred destroys.
+// Each frame advances time by a fixed step, calls Start once, then Update, OnTriggerStay, coroutines, invokes, OnGUI and
+// deferred destroys.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -38,6 +39,7 @@ namespace UnityEngine
 			}
 			foreach (Behaviour b in Running())
 				Messages.Call(b, "Update", null);
+			Physics.SendTriggerStay();
 			foreach (Coroutine c in coroutines.ToArray())
 				if (!c.done && c.Ready)
 					c.Step();

@@ -1,5 +1,6 @@
 // Part of the Unity stand-in: reads prefab text. One object a line, two spaces of indent a level:
-// "Name: ComponentType ...". A line "ComponentType.field = value" under an object sets that field; the value is a number,
+// "Name: ComponentType ...". A line "ComponentType.field = value" (or .field.subfield, for a serializable class held in a
+// field) under an object sets that field; the value is a number,
 // true/false, "text", a path from the prefab root ("." for the root, "A/B" below it) giving the GameObject, Transform
 // or component of the field's type there, "Resources/path" for an asset (a prefab, a texture, a material), or "a, b, c"
 // for an array, a list or a vector.
@@ -16,7 +17,7 @@ namespace UnityEngine
 {
 	static class Prefab
 	{
-		static readonly Regex fieldLine = new Regex(@"^(\s*)(\w+)\.(\w+)\s*=\s*(.*)$");
+		static readonly Regex fieldLine = new Regex(@"^(\s*)(\w+)\.([\w.]+)\s*=\s*(.*)$");
 		static readonly Regex objectLine = new Regex(@"^(\s*)([^:]+):\s*(.*)$");
 
 		internal static GameObject Parse(string name, string text)
@@ -54,7 +55,15 @@ namespace UnityEngine
 					go.activeSelf = bool.Parse(value);
 					continue;
 				}
-				MemberInfo member = target.GetType().GetMember(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault();
+				string[] path = field.Split('.');
+				for (int i = 0; i < path.Length - 1; i++)
+				{
+					FieldInfo outer = target.GetType().GetField(path[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+					if (outer.GetValue(target) == null)
+						outer.SetValue(target, Activator.CreateInstance(outer.FieldType));
+					target = outer.GetValue(target);
+				}
+				MemberInfo member = target.GetType().GetMember(path[path.Length - 1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault();
 				if (member == null)
 					throw new ArgumentException("No member " + type + "." + field + " in prefab " + name);
 				if (member is FieldInfo f)

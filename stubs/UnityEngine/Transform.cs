@@ -50,6 +50,18 @@ namespace UnityEngine
 			return children.ToList().GetEnumerator();
 		}
 
+		/// <summary>The position in the scene: the local positions down the hierarchy, each scaled by its parents (the host's
+		/// API, as the engine's own position).</summary>
+		public Vector3 WorldPosition()
+		{
+			return parent == null ? localPosition : parent.WorldPosition() + Vector3.Scale(parent.WorldScale(), localPosition);
+		}
+
+		internal Vector3 WorldScale()
+		{
+			return parent == null ? localScale : Vector3.Scale(parent.WorldScale(), localScale);
+		}
+
 		internal IEnumerable<Transform> SelfAndDescendants()
 		{
 			yield return this;

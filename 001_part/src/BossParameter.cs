@@ -1,0 +1,7 @@
+/// <summary>
+/// The values of a boss enemy.
+/// </summary>
+[System.Serializable]
+public class BossParameter : EnemyParameter
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The values of a doctor enemy.
+/// </summary>
+[System.Serializable]
+public class DoctorParameter : EnemyParameter
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The common enemy, which every enemy animation prefab carries.
+/// </summary>
+public class EnemySuper : EnemyBase
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The kinds of enemy.
+/// </summary>
+public enum EnemyType
+{
+	ZOMBIE,
+	DOCTOR,
+	BOSS,
+}

@@ -1,0 +1,8 @@
+// Stand-in for UnityEngine.RaycastHit.
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Collider collider;
+	}
+}
