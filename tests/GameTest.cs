@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
 			if (instance != null && !type.IsGenericTypeDefinition)
 				instance.SetValue(null, null);
 		}
+		Language.SetLanguageObject(null);
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
 		Console.SetOut(TextWriter.Synchronized(output));
 	}

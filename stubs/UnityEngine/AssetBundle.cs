@@ -28,10 +28,12 @@ namespace UnityEngine
 			return new AssetBundle { name = name, mainAsset = asset };
 		}
 
+		/// <summary>With unloadAllLoadedObjects, the assets taken from the bundle are destroyed too.</summary>
 		public void Unload(bool unloadAllLoadedObjects)
 		{
-			if (unloadAllLoadedObjects)
-				mainAsset = null;
+			if (unloadAllLoadedObjects && mainAsset != null)
+				Player.DestroyNow(mainAsset);
+			mainAsset = null;
 		}
 	}
 }
