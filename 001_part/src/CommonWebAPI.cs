@@ -6,7 +6,8 @@ using UnityEngine;
 /// </summary>
 public static class CommonWebAPI
 {
-	static WWW WriteLog(string path, string fields)
+	/// <summary>Posts the save's uuid, the app version and the other fields (JSON members, each led by a comma).</summary>
+	public static WWW Post(string path, string fields)
 	{
 		string text = "{\"uuid\":\"" + UserData.GetInstance().GetColumn(UserData.UUID) + "\",\"client_version\":\"" + ConstantValue.CLIENT_VERSION + "\"" + fields + "}";
 		WWWForm form = new WWWForm();
@@ -16,22 +17,22 @@ public static class CommonWebAPI
 
 	public static WWW EnhancementWriteLog(int consumeEnergy, string getSoldier)
 	{
-		return WriteLog("/log/enhancement", ",\"consume_energy\":\"" + consumeEnergy + "\",\"get_soldier\":\"" + getSoldier + "\"");
+		return Post("/log/enhancement", ",\"consume_energy\":\"" + consumeEnergy + "\",\"get_soldier\":\"" + getSoldier + "\"");
 	}
 
 	public static WWW RecoveryActionPointButtonByGEMWriteLog(int consumeGem)
 	{
-		return WriteLog("/log/recovery_action_point", ",\"paid_type\":\"gem\",\"consume\":\"" + consumeGem + "\"");
+		return Post("/log/recovery_action_point", ",\"paid_type\":\"gem\",\"consume\":\"" + consumeGem + "\"");
 	}
 
 	public static WWW RecoveryActionPointButtonByEnergyWriteLog(int consumeEnergy)
 	{
-		return WriteLog("/log/recovery_action_point", ",\"paid_type\":\"energy\",\"consume\":\"" + consumeEnergy + "\"");
+		return Post("/log/recovery_action_point", ",\"paid_type\":\"energy\",\"consume\":\"" + consumeEnergy + "\"");
 	}
 
 	public static WWW TutorialWriteLog()
 	{
-		return WriteLog("/log/tutorial", "");
+		return Post("/log/tutorial", "");
 	}
 
 	public static string GetWebApiString()

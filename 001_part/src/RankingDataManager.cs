@@ -25,9 +25,7 @@ public class RankingDataManager
 
 	public IEnumerator UpdateActionPointDateFromWebAPI()
 	{
-		WWWForm form = new WWWForm();
-		form.AddField("params", Pkcs7Encrypter.encrypt("{\"uuid\":\"" + UserData.GetInstance().GetColumn(UserData.UUID) + "\",\"client_version\":\"" + ConstantValue.CLIENT_VERSION + "\"}"));
-		WWW www = new WWW(CommonWebAPI.GetWebApiString() + "/ranking/action_point", form);
+		WWW www = CommonWebAPI.Post("/ranking/action_point", "");
 		yield return www;
 		isConnectionSuccess = www.error == null;
 		if (!isConnectionSuccess)
