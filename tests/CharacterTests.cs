@@ -100,27 +100,9 @@ public class CharacterTests : ServerTest
 	}
 
 	[Fact]
-	public void LevelUpAnimationReportsEachLoopThenFinishes()
-	{
-		LevelUpAnimation animation = Load("Test/LevelUpAnimation").GetComponent<LevelUpAnimation>();
-		List<int> levels = new List<int>();
-		bool finished = false;
-		animation.OnCallLevelUp = n => levels.Add(n);
-		animation.OnFinishLevelUp = () => finished = true;
-		animation.PlayAnimation(3);
-		Player.Run(0.5f);
-		Assert.Equal(new[] { 1 }, levels);
-		Player.Run(2f);
-		Assert.Equal(new[] { 1, 2, 3 }, levels);
-		Assert.True(finished);
-		Assert.Equal(3, output.ToString().Split('\n').Count(l => l.Trim() == "Sound: " + SoundConstants.MENU_SE_ENHANCE_ICON_FIRE));
-		Assert.True(animation == null);
-	}
-
-	[Fact]
 	public void EnergyOrbsCircleThenTheMotionFinishes()
 	{
-		EnergyCircularMotion motion = Load("Test/EnergyCircularMotion").GetComponent<EnergyCircularMotion>();
+		EnergyCircularMotion motion = Load("WindowItems/TeamEnhance/EnergyCircularMotion").GetComponent<EnergyCircularMotion>();
 		bool finished = false;
 		motion.OnFinishMotion = () => finished = true;
 		Player.Frame();

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -88,5 +89,32 @@ public class TeamEnhanceTests : ServerTest
 		Assert.True(HasBadge("11000901"));
 		Assert.False(HasBadge("11001501"));
 		Assert.False(HasBadge("12000101"));
+	}
+
+	[Fact]
+	public void ARowPaidForRaisesTheLevelThroughTheEffects()
+	{
+		const string EXECUTE = "Window/TeamEnhanceExecute(Clone)/";
+		EnhanceController enhance = new GameObject("Enhance").AddComponent<EnhanceController>();
+		UserData.GetInstance().UpdateColumn(UserData.ENERGY, (enhance.RequiredEnergy("11000301", 1, 4) + 5).ToString());
+		Tap(WINDOW + "Panel/Grid/11000301");
+		Player.Run(1f);
+		Assert.Equal(Enumerable.Range(2, 9).Select(l => l.ToString()), GameObject.Find(EXECUTE + "Rows").GetComponentsInChildren<UIButtonMessage>().Select(b => b.name));
+
+		Tap(EXECUTE + "Rows/4");
+		Assert.Equal(4, UserCharacterStatus.GetInstance().GetStatus("11000301").fortifyLevel);
+		Assert.Equal("5", Text("CommonView/Header/Energy"));
+		List<string> levels = new List<string>();
+		for (int i = 0; i < 500; i++, Player.Frame())
+			if (levels.LastOrDefault() != Text(EXECUTE + "Level"))
+				levels.Add(Text(EXECUTE + "Level"));
+		Assert.Equal(new[] { "Lv.1", "Lv.2", "Lv.3", "Lv.4" }, levels);
+		Assert.Equal(3, output.ToString().Split('\n').Count(l => l.Trim() == "Sound: " + SoundConstants.MENU_SE_ENHANCE_ICON_FIRE));
+		Assert.Equal("5", GameObject.Find(EXECUTE + "Rows").GetComponentsInChildren<UIButtonMessage>().First().name);
+
+		Tap(EXECUTE + "Rows/5");
+		Assert.Equal(4, UserCharacterStatus.GetInstance().GetStatus("11000301").fortifyLevel);
+		Assert.Equal(5, UserData.GetInstance().GetEnergy());
+		Assert.NotNull(GameObject.Find(EXECUTE + "Rows/5"));
 	}
 }

@@ -40,9 +40,12 @@ public class CommonViewManager : MonoBehaviour
 		yield return new WaitForSeconds(WindowState.TRANSITION_SECONDS);
 	}
 
+	/// <summary>The header shows the funds of the save.</summary>
 	public void ShowHeader()
 	{
 		header.SetActiveRecursively(true);
+		UserFund.UpdateGem(UserData.GetInstance().GetGEM());
+		UserFund.UpdateEnergy(UserData.GetInstance().GetEnergy());
 	}
 
 	/// <summary>The header slides away, then is hidden.</summary>
