@@ -51,6 +51,10 @@ public class AreaSelectTests : ServerTest
 		Assert.EndsWith(" seconds left", TimeLeft(1));
 		Player.Run(40f);
 		Assert.Equal("0 seconds left", TimeLeft(0));
+
+		Tap("Window/LimitedAreaSelect(Clone)/BackButton");
+		Player.Run(1f);
+		Assert.Equal(WindowState.State.MainMenu, WindowState.GetInstance().currentState);
 	}
 
 	[Fact]

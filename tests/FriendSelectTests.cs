@@ -53,6 +53,7 @@ public class FriendSelectTests : ServerTest
 		Assert.Equal(Color.gray, window.prevButtonSprite.color);
 		Assert.Equal(10, ShownRows().Length);
 		Assert.Equal("11000301", ShownRows()[1].GetFriendTexture().material.mainTexture.name);
+		Assert.Equal("Lv.2", ShownRows()[1].characterGridItem.levelLabel.text);
 
 		Next();
 		Assert.Equal(Enumerable.Range(10, 10).Select(i => LEADERS[i % 4]), ShownRows().Select(r => r.gwType));
@@ -65,6 +66,7 @@ public class FriendSelectTests : ServerTest
 		Assert.False(newer.isCorrectVersion);
 		Assert.Equal(window.noImageCharacterFaceTex, newer.GetFriendTexture().material.mainTexture);
 		Assert.Equal("", newer.levelLabel.text);
+		Assert.Equal("", newer.characterGridItem.levelLabel.text);
 		Tap(newer.characterGridItem.gameObject);
 		Assert.Equal(Language.Get("FRIEND_WEB_API_ERR_100"), DialogManager.GetInstance().currentDialog.mainText.text);
 	}
@@ -97,5 +99,6 @@ public class FriendSelectTests : ServerTest
 		Assert.Equal("0", window.maxPageCountLabel.text);
 		Assert.False(window.pagenationGO.active);
 		Assert.Empty(ShownRows());
+		Assert.Equal(Language.Get("FRIEND_ZERO_MESSAGE"), window.errorLabel.text);
 	}
 }

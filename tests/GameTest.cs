@@ -65,6 +65,7 @@ public abstract class GameTest : IDisposable
 	{
 		if (go.collider == null && go.GetComponentInChildren<BoxCollider>() != null)
 			go = go.GetComponentInChildren<BoxCollider>().gameObject;
+		Assert.True(go.collider == null || go.collider.enabled, go.name + " takes no taps");
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		Player.Frame();
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);

@@ -24,6 +24,7 @@ public class FriendListItem : MonoBehaviour
 		gwLevel = data.level;
 		nameLabel.text = data.name;
 		levelLabel.text = "Lv." + data.level + "/" + data.fortifyMaxLevel;
+		characterGridItem.levelLabel.text = "Lv." + data.level;
 		strengthLabel.text = data.strength;
 	}
 

@@ -50,6 +50,18 @@ public class FriendSelect : FriendListBase
 		FinishCreateFriendList();
 	}
 
+	/// <summary>The rows and faces take taps once a page is filled; GoPrev and GoNext switch them off while it fills.</summary>
+	protected override IEnumerator SetupFriends()
+	{
+		yield return StartCoroutine(base.SetupFriends());
+		EnableBoxColliders(true);
+	}
+
+	protected override void SetZeroErrorMessage()
+	{
+		errorLabel.text = Language.Get("FRIEND_ZERO_MESSAGE");
+	}
+
 	/// <summary>A friend on a newer app version may lead with a character this app does not know.</summary>
 	static bool IsCorrectVersion(string clientVersion)
 	{

@@ -34,11 +34,15 @@ public partial class GameServer
 		}
 	}
 
-	/// <summary>Makes n friends for the user, leading with the game's characters in turn, the last on a newer client.</summary>
+	/// <summary>Makes n friends for the user, leading with the game's characters in turn, the last on a newer client; the user leads with the first.</summary>
 	public void AddFriends(string uuid, int n)
 	{
 		string[] leaders = { "11000101", "11000301", "11000901", "11001501" };
 		User user = AddUser(uuid, null);
+		user.gw_type = leaders[0];
+		user.gw_level = "1";
+		user.gw_strength = "100";
+		user.client_version = ConstantValue.CLIENT_VERSION;
 		for (int i = 0; i < n; i++)
 		{
 			User friend = AddUser("friend-" + i, "Friend " + i);
