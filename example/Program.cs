@@ -102,6 +102,20 @@ static class Program
 				Vector3 pos = target.transform.WorldPosition();
 				FingerGestures.RaiseFingerUp(0, new Vector2(pos.x + Screen.width / 2f, pos.y + Screen.height / 2f), Player.Step);
 				break;
+			case "drag":
+				UIDraggablePanel draggable = NGUITools.FindInParents<UIDraggablePanel>(target);
+				if (draggable == null)
+				{
+					Console.WriteLine("No draggable panel at or above " + target.name);
+					break;
+				}
+				string[] d = (arg ?? "").Split(' ');
+				Vector3 delta = new Vector3(float.Parse(d[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(d[1], System.Globalization.CultureInfo.InvariantCulture), 0);
+				draggable.transform.localPosition += delta;
+				UIPanel panel = draggable.GetComponent<UIPanel>();
+				if (panel != null)
+					panel.clipRange = new Vector4(panel.clipRange.x - delta.x, panel.clipRange.y - delta.y, panel.clipRange.z, panel.clipRange.w);
+				break;
 			case "type":
 				UIInput input = target.GetComponentInChildren<UIInput>();
 				if (input != null)
@@ -126,7 +140,7 @@ static class Program
 		return box != null ? box.gameObject : go;
 	}
 
-	/// <summary>Prints every active object with its label text, sprite name or texture.</summary>
+	/// <summary>Prints every active object with its enabled widget's label text, sprite name or texture, and a panel's clip range.</summary>
 	static void Show()
 	{
 		foreach (GameObject root in Player.Roots())
@@ -141,11 +155,14 @@ static class Program
 		UILabel label = t.GetComponent<UILabel>();
 		UISprite sprite = t.GetComponent<UISprite>();
 		UITexture texture = t.GetComponent<UITexture>();
-		if (label != null)
+		UIPanel panel = t.GetComponent<UIPanel>();
+		if (label != null && label.enabled)
 			line += " \"" + label.text + "\"";
-		if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
+		if (sprite != null && sprite.enabled && !string.IsNullOrEmpty(sprite.spriteName))
 			line += " sprite=" + sprite.spriteName;
-		if (texture != null && texture.material != null)
+		if (panel != null)
+			line += " clip=" + panel.clipRange.x + "," + panel.clipRange.y + "," + panel.clipRange.z + "," + panel.clipRange.w;
+		if (texture != null && texture.enabled && texture.material != null)
 			line += texture.material.mainTexture != null ? " texture=" + texture.material.mainTexture.name : " material=" + texture.material.name;
 		Console.WriteLine(line);
 		foreach (Transform child in t)

@@ -27,11 +27,12 @@ public class LocalizationTests : ServerTest
 	[Fact]
 	public void LocalizedWidgetsGetTheirBundlesAfterTheLanguageTable()
 	{
+		Language.parserData("<entries><entry name=\"A\">a</entry></entries>");
 		UISprite sprite = Load("Widgets/LocalizedSprite").GetComponent<UISprite>();
 		UITexture texture = Load("Widgets/LocalizedTexture").GetComponent<UITexture>();
 		Player.Run(0.5f);
 		Assert.Contains("WWW GET https://cdn.example/Actual/Android/Localize/EN/EN_EN_0.unity3d", output.ToString());
-		Assert.Equal("Gems & Energy", Language.Get("SHOP_TITLE"));
+		Assert.NotEqual("LIMITED_AREA_NO_AREA", Language.Get("LIMITED_AREA_NO_AREA"));
 		Assert.Contains("ShopTitle", sprite.atlas.spriteNames);
 		Assert.Equal("ShopTitle", sprite.spriteName);
 		Assert.Equal(Color.white, sprite.color);
@@ -78,11 +79,12 @@ public class LocalizationTests : ServerTest
 	[Fact]
 	public void TheLanguageTableIsLoadedOnceBetweenTheTwoDownloads()
 	{
+		Language.parserData("<entries><entry name=\"A\">a</entry></entries>");
 		Run(languageAsset.DownloadLanguageObject(1));
 		Assert.Equal("Agree", Language.Get("DATA_INHERIT_AGREE"));
-		Assert.Equal("COMMON_BTN_OK", Language.Get("COMMON_BTN_OK"));
 		Run(languageAsset.DownloadLanguage(0));
 		Assert.Equal(0, Downloads("EN_EN_0"));
+		Language.parserData("<entries><entry name=\"A\">a</entry></entries>");
 		languageAsset.SetLocalLangueObject();
 		Assert.Equal("OK", Language.Get("COMMON_BTN_OK"));
 	}

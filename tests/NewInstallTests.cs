@@ -38,7 +38,9 @@ public class NewInstallTests : ServerTest
 	[Fact]
 	public void ANewGameStartsAfterTheConfirmation()
 	{
+		server.latestVersion = "1.1.0";
 		StartApp();
+		Assert.Contains("A newer version is available: 1.1.0", output.ToString());
 		Tap(SCREEN + "StartButton");
 		Assert.Equal(Language.Get("DATA_INHERIT_PLAY_NEW_GAME_CONFIRM"), Text(POPUP + "Text"));
 		Tap(POPUP + "Button2");

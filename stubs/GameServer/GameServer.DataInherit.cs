@@ -1,7 +1,8 @@
 // Part of the game's server stand-in: data-transfer accounts (an e-mail with a password, belonging to a uuid), the saves
 // uploaded with their keys, and the password-reset mails. Result codes follow the game's USER_RESULT_CODE table: 1 done,
-// 2 e-mail taken, 3 wrong password, 5 unknown account, 6 no uploaded save, 7 the uuid has an account already. The
-// fields the game decrypts are sent encrypted.
+// 2 e-mail taken, 3 wrong password, 5 unknown account, 6 no uploaded save, 7 the uuid has an account already; an empty
+// uuid, or at upload one with no account, gets the server's ERROR_UUID_NOT_EXIST. The fields the game decrypts are sent
+// encrypted.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,6 +51,8 @@ public partial class GameServer
 		_routes["/data_inherit/status"] = p => Encrypted(1, ("status", accounts.Any(a => a.uuid == p["uuid"]) ? "1" : "0"));
 		_routes["/data_inherit/register"] = p =>
 		{
+			if (p["uuid"] == "")
+				return Encrypted(GWXWebAPIErrorCodeConstantValue.ERROR_UUID_NOT_EXIST);
 			if (AccountOf(p) != null)
 				return Encrypted(2);
 			if (accounts.Any(a => a.uuid == p["uuid"]))
@@ -64,6 +67,8 @@ public partial class GameServer
 		};
 		_routes["/data_inherit/upload"] = p =>
 		{
+			if (p["uuid"] == "" || !accounts.Any(a => a.uuid == p["uuid"]))
+				return Encrypted(GWXWebAPIErrorCodeConstantValue.ERROR_UUID_NOT_EXIST);
 			saves[p["uuid"]] = new Save { data = Convert.FromBase64String(p["data"]), key = p["key"] };
 			return Encrypted(1);
 		};

@@ -28,6 +28,9 @@ public partial class GameServer : IDisposable
 	/// <summary>The server's clock: the real one unless set.</summary>
 	public DateTime? time;
 
+	/// <summary>The app's latest version: the setting GAME_SERVER_LATEST_VERSION, else the client's own.</summary>
+	public string latestVersion = Environment.GetEnvironmentVariable("GAME_SERVER_LATEST_VERSION") is string v && v != "" ? v : ConstantValue.CLIENT_VERSION;
+
 	public GameServer(int port = 0)
 	{
 		if (port == 0)
@@ -42,8 +45,12 @@ public partial class GameServer : IDisposable
 		if (!string.IsNullOrEmpty(setTime))
 			time = DateTime.ParseExact(setTime, "yyyy-MM-dd-HH-mm-ss", CultureInfo.InvariantCulture);
 		_routes["/time/now"] = p => Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE, ("time", now.ToString(TimeManager.FORMAT)));
-		_routes["/app/version"] = p => Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE, ("latest_version", ConstantValue.CLIENT_VERSION));
+		_routes["/app/version"] = p => Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE, ("latest_version", latestVersion));
 		_routes["/ranking/action_point"] = p => Answer(GWXWebAPIErrorCodeConstantValue.ERROR_NONE, ("recovery_paid_type", recoveryPaidType), ("recovery_price", recoveryPrice));
+		// The CDN's English language tables are the game's own table, as a LanguageObject bundle and as the language XML.
+		string table = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Assets/Resources/Languages/ScriptableObject/EN_Latest.asset"));
+		_routes["/Actual/Android/LocalizeSO/1_EN.unity3d"] = p => Encoding.UTF8.GetBytes("LanguageObject\n" + table);
+		_routes["/Actual/Android/Localize/EN/EN_EN_0.unity3d"] = p => Encoding.UTF8.GetBytes("TextAsset\n" + LanguageXml(table));
 		AddFriendRoutes();
 		AddDataInheritRoutes();
 		_listener.Prefixes.Add(url + "/");
@@ -139,6 +146,14 @@ public partial class GameServer : IDisposable
 		return form;
 	}
 
+	static string LanguageXml(string table)
+	{
+		JsonElement root = JsonDocument.Parse(table).RootElement;
+		string[] values = root.GetProperty("Values").EnumerateArray().Select(v => v.GetString()).ToArray();
+		return "<entries>\n" + string.Concat(root.GetProperty("Keys").EnumerateArray().Select((k, i) =>
+			"\t<entry name=\"" + k.GetString() + "\">" + System.Security.SecurityElement.Escape(values[i]) + "</entry>\n")) + "</entries>";
+	}
+
 	static Dictionary<string, object> Answer(int resultCode, params (string key, object value)[] fields)
 	{
 		Dictionary<string, object> answer = fields.ToDictionary(f => f.key, f => f.value);
@@ -146,14 +161,21 @@ public partial class GameServer : IDisposable
 		return answer;
 	}
 
-	/// <summary>[port] [--friends uuid n]: the second option gives the user uuid n friends, the last one on a newer client.</summary>
+	/// <summary>[port] [--friends uuid n] [--recovery paidType price]: --friends gives the user uuid n friends, the last one on
+	/// a newer client; --recovery sets the action-point recovery settings.</summary>
 	static void Main(string[] args)
 	{
-		using (GameServer server = new GameServer(args.Length > 0 && args[0] != "--friends" ? int.Parse(args[0]) : 0))
+		using (GameServer server = new GameServer(args.Length > 0 && !args[0].StartsWith("--") ? int.Parse(args[0]) : 0))
 		{
 			int option = Array.IndexOf(args, "--friends");
 			if (option >= 0)
 				server.AddFriends(args[option + 1], int.Parse(args[option + 2]));
+			option = Array.IndexOf(args, "--recovery");
+			if (option >= 0)
+			{
+				server.recoveryPaidType = int.Parse(args[option + 1]);
+				server.recoveryPrice = int.Parse(args[option + 2]);
+			}
 			Console.WriteLine(server.url);
 			System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
 		}

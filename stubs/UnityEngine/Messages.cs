@@ -40,7 +40,7 @@ namespace UnityEngine
 			if (m.GetParameters().Length == 1)
 			{
 				Type p = m.GetParameters()[0].ParameterType;
-				args = new[] { arg != null && !p.IsInstanceOfType(arg) && arg is IConvertible ? Convert.ChangeType(arg, p) : arg };
+				args = new[] { arg == null || p.IsInstanceOfType(arg) ? arg : p.IsEnum ? Enum.Parse(p, arg.ToString(), true) : arg is IConvertible ? Convert.ChangeType(arg, p) : arg };
 			}
 			try
 			{
