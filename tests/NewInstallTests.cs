@@ -12,7 +12,9 @@ public class NewInstallTests : ServerTest
 	{
 		UserData userData = UserData.GetInstance();
 		userData.UpdateColumn(UserData.UUID, uuid);
-		userData.Command("UPDATE version_mst SET major_version = '" + majorVersion + "'").ExecuteNonQuery();
+		Microsoft.Data.Sqlite.SqliteCommand command = userData.Command("UPDATE version_mst SET major_version = $major");
+		command.Parameters.AddWithValue("$major", majorVersion);
+		command.ExecuteNonQuery();
 		SqliteManager.GetInstance().CloseAll();
 		byte[] save = File.ReadAllBytes(UserData.FilePath);
 		File.Delete(UserData.FilePath);

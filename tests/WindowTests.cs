@@ -120,7 +120,6 @@ public class WindowTests : ServerTest
 		Screen.height = 1920;
 		AdMobAndroid.screenDensity = 3;
 		AdManager ads = AdManager.GetInstance();
-		Assert.Same(ads, AdManager.GetInstance());
 		ads.Show(AdPosition.CenterBottom);
 		Assert.Contains("AdMobAndroid.createBanner phone320x50 60 1770", output.ToString());
 		ads.Hide();

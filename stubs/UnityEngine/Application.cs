@@ -1,13 +1,11 @@
-// Stand-in for UnityEngine.Application: the device's folders; OpenURL and Quit are recorded and printed.
+// Stand-in for UnityEngine.Application: the device's folders; OpenURL and Quit are printed, and Quit recorded.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
 {
 	public static class Application
 	{
-		public static readonly List<string> openedURLs = new List<string>();
 		public static bool quitRequested;
 
 		/// <summary>The folder named by PERSISTENT_DATA_PATH, else one in the temp folder.</summary>
@@ -29,7 +27,6 @@ namespace UnityEngine
 
 		public static void OpenURL(string url)
 		{
-			openedURLs.Add(url);
 			Console.WriteLine("OpenURL: " + url);
 		}
 

@@ -8,7 +8,7 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip clip)
 		{
 			if (clip == null)
-				Debug.LogWarning("PlayOneShot was called with a null AudioClip.");
+				Debug.LogWarning("Sound: no clip");
 			else
 				Console.WriteLine("Sound: " + clip.name);
 		}

@@ -23,10 +23,5 @@ namespace UnityEngine
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
-
-		public override string ToString()
-		{
-			return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")";
-		}
 	}
 }

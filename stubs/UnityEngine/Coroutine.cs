@@ -19,7 +19,7 @@ namespace UnityEngine
 			if (routine == null || !owner.gameObject.activeInHierarchy)
 			{
 				if (routine != null)
-					Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+					Debug.LogError("No coroutine on the inactive object " + owner.name);
 				c.done = true;
 				return c;
 			}

@@ -137,7 +137,7 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
 					received |= Messages.Send(b, methodName, value);
 			if (!received && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogError("Nothing on " + name + " takes " + methodName);
 		}
 	}
 }

@@ -27,12 +27,6 @@ namespace UnityEngine
 				c.done = true;
 		}
 
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Player.coroutines.Where(c => c.owner == this))
-				c.done = true;
-		}
-
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Player.invokes.Add(new Player.Invoke { owner = this, methodName = methodName, at = Time.time + time, repeatRate = repeatRate });

@@ -81,7 +81,6 @@ namespace UnityEngine
 			Screen.width = 640;
 			Screen.height = 960;
 			Application.quitRequested = false;
-			Application.openedURLs.Clear();
 			Resources.Clear();
 		}
 

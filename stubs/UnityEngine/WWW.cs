@@ -27,8 +27,6 @@ namespace UnityEngine
 
 		public string url { get; private set; }
 
-		public bool isDone { get { return task.IsCompleted; } }
-
 		public byte[] bytes { get { return task.Result.data; } }
 
 		public string text { get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); } }
