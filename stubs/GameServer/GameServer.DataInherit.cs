@@ -67,7 +67,7 @@ public partial class GameServer
 		};
 		_routes["/data_inherit/upload"] = p =>
 		{
-			if (p["uuid"] == "" || !accounts.Any(a => a.uuid == p["uuid"]))
+			if (!accounts.Any(a => a.uuid == p["uuid"]))
 				return Encrypted(GWXWebAPIErrorCodeConstantValue.ERROR_UUID_NOT_EXIST);
 			saves[p["uuid"]] = new Save { data = Convert.FromBase64String(p["data"]), key = p["key"] };
 			return Encrypted(1);
