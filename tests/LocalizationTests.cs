@@ -54,6 +54,7 @@ public class LocalizationTests : ServerTest
 		UISprite missing = new GameObject("Missing").AddComponent<UISprite>();
 		languageAsset.Add(missing, "Missing", 1);
 		Run(languageAsset.DownloadAsset());
+		Assert.Contains("Cache version 1 of https://cdn.example/Actual/Android/Localize/EN/EN_Missing.unity3d", output.ToString());
 		Assert.Null(missing.atlas);
 		Assert.Contains("Number in Queue is : 0", output.ToString().Split('\n').Last(l => l.StartsWith("Number in Queue")));
 

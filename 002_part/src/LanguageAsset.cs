@@ -80,7 +80,7 @@ public class LanguageAsset : MonoBehaviour
 		Log("Adding to queue ...");
 		ArrayList objArray = new ArrayList();
 		objArray.Add(name);
-		objArray.Add(2);
+		objArray.Add(version);
 		objArray.Add(uiWidget);
 
 		_queue.Add(objArray);

@@ -45,8 +45,10 @@ namespace UnityEngine
 			return task.IsCompleted;
 		}
 
+		/// <summary>Downloads every time; the version the game asks the cache for is printed.</summary>
 		public static WWW LoadFromCacheOrDownload(string url, int version)
 		{
+			Console.WriteLine("Cache version " + version + " of " + url);
 			return new WWW(url);
 		}
 
