@@ -88,6 +88,21 @@ public class ActionPointTests : ServerTest
 	}
 
 	[Fact]
+	public void ARecoveryBelowTheShownHeartsFillsOnlyThePointsAddedAndKeepsTheCountdown()
+	{
+		UserData.GetInstance().UpdateColumn(UserData.GEM, "100");
+		Open(1, "2013-05-20-09-58-20");
+		Tap("ActionPointViewer(Clone)/RecoveryButton");
+		Tap("TwoButton(Clone)/RightButton");
+		Assert.Equal(4, viewer.possessionAP);
+		Assert.Equal("stage_image_heart_empty", Hearts()[4]);
+		Assert.Contains(Label("RemainingTime"), new[] { TimeManager.GetRemainingTime(500), TimeManager.GetRemainingTime(499) });
+		Player.Run(500f);
+		Assert.Equal(5, viewer.possessionAP);
+		Assert.Equal("stage_image_heart", Hearts()[4]);
+	}
+
+	[Fact]
 	public void AShortageOffersTheShop()
 	{
 		server.recoveryPaidType = 1;

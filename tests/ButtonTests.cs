@@ -62,9 +62,12 @@ public class ButtonTests : GameTest
 		Player.Run(button.delayUntilRepeat);
 		Assert.Single(receiver.received);
 		Player.Run(Player.Step + button.keyRepeat * 3);
+		int held = receiver.received.Count;
 		button.SendMessage("OnPress", false);
+		button.SendMessage("OnClick");
 		Player.Run(1f);
-		Assert.InRange(receiver.received.Count, 4, 5);
+		Assert.InRange(held, 4, 5);
+		Assert.Equal(held, receiver.received.Count);
 
 		button.includeChildren = true;
 		Tap(button.gameObject);

@@ -586,8 +586,9 @@ public class ActionPointViewer : MonoBehaviour
 		
 		// 表示用ハート
 		if (_possessionAP < ConstantValue.MAX_SHOWED_ACTION_POINT) {
-			// Every shown slot from the first empty one is refilled and animated.
-			for (var i = _possessionAP; i < ConstantValue.MAX_SHOWED_ACTION_POINT; i++) {
+			// The shown slots from the first empty one are refilled and animated, one for each point
+			// added (at most ONCE_RECOVERY_AP).
+			for (var i = _possessionAP; i < ConstantValue.MAX_SHOWED_ACTION_POINT && i < _possessionAP + ONCE_RECOVERY_AP; i++) {
 				_pointSpriteGOArr[i].SetActiveRecursively(true);
 				_pointSpriteList[i].spriteName = HEART;
 				_pointSpriteGOArr[i].animation.Play("Recovery");
@@ -609,6 +610,10 @@ public class ActionPointViewer : MonoBehaviour
 			CompleteRecovery();
 		} else if (_possessionAP >= ConstantValue.MAX_SHOWED_ACTION_POINT) {
 			CompleteShowedRecovery();
+		} else {
+			// The countdown to the full shown hearts loses the time of the points added; the time
+			// since _dateTime still counts toward the next heart.
+			_remainingSeconds -= ConstantValue.ONE_AP_RECOVERY_SECONDS * increAP;
 		}
 		
 		SetHiddenHeartLabel(_possessionAP);

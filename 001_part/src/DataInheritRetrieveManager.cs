@@ -417,9 +417,9 @@ public class DataInheritRetrieveManager : MonoBehaviour
 
 	void SendMailToResetPasswordDelegate()
 	{
-		// Result code 10 is used for an empty email or confirmation field. It must be a valid
-		// index into USER_RESULT_CODE.
-		if (string.IsNullOrEmpty(_emailInput.emailInputField.text) || string.IsNullOrEmpty(_emailInput.emailConfirmInputField.text))
+		// Result code 10 is used for an empty email or confirmation field, or two that differ. It
+		// must be a valid index into USER_RESULT_CODE.
+		if (string.IsNullOrEmpty(_emailInput.emailInputField.text) || string.IsNullOrEmpty(_emailInput.emailConfirmInputField.text) || _emailInput.emailInputField.text != _emailInput.emailConfirmInputField.text)
 		{	
 			CreateSendEmailFailedPopup(10);
 			return ;

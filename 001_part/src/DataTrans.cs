@@ -172,6 +172,10 @@ public class DataTrans : MonoBehaviour {
         DebugLogger.Log("CheckRegisterStatus");
         WWW www = DataInheritAPI.GetStatus(_uuid);
         yield return www;
+        if (www.error != null) {
+            CreateAgreeFailed(0);
+            yield break;
+        }
 
         json jsonData = json.fromString(www.text);
         callback(jsonData);
@@ -547,7 +551,8 @@ public class DataTrans : MonoBehaviour {
 
     /// <summary>
     /// The file is read and hashed inside try because a yield cannot appear in a try block that has
-    /// a catch. A read or hash failure ends the coroutine before any upload.
+    /// a catch. A read or hash failure opens the failure dialog and ends the coroutine before any
+    /// upload.
     /// </summary>
     public IEnumerator BackupUserData() {
         DebugLogger.Log("BackupUserData");
@@ -562,6 +567,7 @@ public class DataTrans : MonoBehaviour {
         }
         catch (Exception e) {
             DebugLogger.Log("Load Data Failed" + e);
+            DataInheritFailed(0);
             yield break;
         }
 

@@ -90,8 +90,14 @@ public class EvolutionControllerTest : MonoBehaviour
 	      userCharacterStatus.UpdateCharacterCount(targetID, 1);
 	      userCharacterStatus.UpdateCharacterFortifyLevel(targetID, param.fortifyMaxLevel);
 	      userCharacterStatus.UpdateCharacterCount(param.evolutionNextID, 0);
-	      // Length - 1 leaves out the last material. With three materials, only the first two get
-	      // one each. With no materials the loop does nothing.
+	      // The materials the second scenario left are zeroed first. Length - 1 leaves out the last
+	      // material. With three materials, only the first two get one each. With no materials the
+	      // loop does nothing.
+	      for (i = 0; i < param.evolutionMaterials.Length; i++)
+	      {
+	        id = param.evolutionMaterials[i];
+	        userCharacterStatus.UpdateCharacterCount(id, 0);
+	      }
 	      for (i = 0; i < param.evolutionMaterials.Length - 1; i++)
 	      {
 	        id = param.evolutionMaterials[i];

@@ -81,7 +81,7 @@ public class GridItemMessage : MonoBehaviour {
 
 	public void Send (string functionName) {
 		if (target == null)
-			return;
+			target = gameObject;
 		
 		DebugLogger.Log(target.name + " " + functionName);
 

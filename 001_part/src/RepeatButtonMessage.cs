@@ -50,8 +50,8 @@ public class RepeatButtonMessage : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Press and release both clear the timer and repeat flag. A release also stops Update from
-	/// sending.
+	/// Press and release both clear the timer, and a press clears the repeat flag. A release also
+	/// stops Update from sending, and keeps the flag so that the click after a repeat sends nothing.
 	/// </summary>
 	public virtual new void OnPress(bool isPressed)
 	{
@@ -59,7 +59,7 @@ public class RepeatButtonMessage : MonoBehaviour
 		{
 			elapsedTime = 0;
 			mPressed = isPressed;
-			mRepeat = false;
+			if (isPressed) mRepeat = false;
 		}
 	}
 

@@ -368,7 +368,7 @@ public class SpecialAreaSelect : WindowBase
 				{
 					path += RANKING_DEFAULT_AREA_JA;
 				}
-				else if (_areaButtonNameBase == "GWXRankingArea" && currentLanguage == "KO")
+				else if (_areaButtonNameBase == "GWXRankingArea" && currentLanguage == "kr")
 				{
 					path += RANKING_DEFAULT_AREA_KO;
 				}
@@ -384,7 +384,7 @@ public class SpecialAreaSelect : WindowBase
 				{
 					path += SPECIAL_DEFAULT_AREA_JA;
 				}
-				else if (_areaButtonNameBase == "GWXLimitedArea" && currentLanguage == "KO")
+				else if (_areaButtonNameBase == "GWXLimitedArea" && currentLanguage == "kr")
 				{
 					path += SPECIAL_DEFAULT_AREA_KO;
 				}

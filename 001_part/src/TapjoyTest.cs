@@ -30,7 +30,7 @@ public class TapjoyTest : MonoBehaviour
 		yield return www;
 	}
 
-	public virtual void Start()
+	public virtual IEnumerator Start()
 	{
 		string abc = "1234567890AIUEO";
 		DebugLogger.Log((CommonScript.GetDate()));
@@ -57,6 +57,7 @@ public class TapjoyTest : MonoBehaviour
 		DebugLogger.Log((bcd));
 		
 		WWW request = GetItemListFromWeb();		
+		yield return request;
 		DebugLogger.Log((request.text));
 		
 		_myLocalPresentDict = new Dictionary<string, string>();

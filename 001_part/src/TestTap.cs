@@ -26,8 +26,8 @@ public class TestTap : MonoBehaviour
 			return null;
 			
 		// Logs the hit object's name joined to its parent's name; an object without a parent
-		// throws here.
-		return hit.collider.gameObject.name + hit.collider.gameObject.transform.parent.gameObject.name;
+		// gives its own name alone.
+		return hit.collider.gameObject.name + (hit.collider.gameObject.transform.parent == null ? string.Empty : hit.collider.gameObject.transform.parent.gameObject.name);
 		}
 
     public virtual void Main()

@@ -123,6 +123,12 @@ public class TutorialProgress : MonoBehaviour
         bannerSprite.MakePixelPerfect ();
     }
 
+    // The banner's material is made in DownloadTutorialProgressBanner and goes with the bar.
+    void OnDestroy()
+    {
+        Destroy(_myTrans.Find ("BannerSprite").GetComponent<UITexture> ().material);
+    }
+
     public void UpdateProgress(string tutorialState)
     {
         int count = GetProgressCount(tutorialState);
