@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Every method builds a flat JSON object with its keys in a fixed order and encrypts it with
@@ -17,18 +16,18 @@ public class FriendAPI
 		// Values are inserted without escaping, so each must be free of double quotes and
 		// backslashes for the JSON to stay well formed. For example, uuid "abc" and client_version
 		// "1.0" give {"uuid":"abc","client_version":"1.0"}.
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("before Pkcs7Encrypter.encrypt");
 		// Only the finished JSON text is encrypted. The form carries the encrypted string and no
 		// plain copy.
 		text = Pkcs7Encrypter.encrypt(text);
 		DebugLogger.Log("after Pkcs7Encrypter.encrypt");
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/friend/list_friend");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
+		string url = CommonWebAPI.GetWebApiString() + "/friend/list_friend";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
 		// All requests in this file post their payload under this same field name.
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 
 	/// <summary>
@@ -38,15 +37,15 @@ public class FriendAPI
 	public static WWW DeleteFriend(string uuid, string friend_invite_code, string client_version)
 	{
 		DebugLogger.Log("DeleteFriend()");
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"friend_invite_code\":\""), friend_invite_code), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"friend_invite_code\":\"" + friend_invite_code + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("before Pkcs7Encrypter.encrypt");
 		text = Pkcs7Encrypter.encrypt(text);
 		DebugLogger.Log("after Pkcs7Encrypter.encrypt");
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/friend/delete");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		string url = CommonWebAPI.GetWebApiString() + "/friend/delete";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 
 	/// <summary>
@@ -55,29 +54,29 @@ public class FriendAPI
 	public static WWW FindFriend(string uuid, string keyword, string client_version)
 	{
 		DebugLogger.Log("FindFriend()");
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"keyword\":\""), keyword), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"keyword\":\"" + keyword + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("before Pkcs7Encrypter.encrypt");
 		text = Pkcs7Encrypter.encrypt(text);
 		DebugLogger.Log("after Pkcs7Encrypter.encrypt");
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/friend/find");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		string url = CommonWebAPI.GetWebApiString() + "/friend/find";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 
 	public static WWW RequestFriend(string uuid, string friend_invite_code, string client_version)
 	{
 		DebugLogger.Log("RequestFriend()");
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"friend_invite_code\":\""), friend_invite_code), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"friend_invite_code\":\"" + friend_invite_code + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("before Pkcs7Encrypter.encrypt");
 		text = Pkcs7Encrypter.encrypt(text);
 		DebugLogger.Log("after Pkcs7Encrypter.encrypt");
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/friend/request");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		string url = CommonWebAPI.GetWebApiString() + "/friend/request";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 
 	/// <summary>
@@ -87,15 +86,15 @@ public class FriendAPI
 	public static WWW GetRequestFriendList(string uuid, string client_version)
 	{
 		DebugLogger.Log("GetRequestFriendList()");
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("original jsonString built");
 		text = Pkcs7Encrypter.encrypt(text);
-		DebugLogger.Log(RuntimeServices.op_Addition("encrypt jsonString: ", text));
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/friend/list_request");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		DebugLogger.Log("encrypt jsonString: " + text);
+		string url = CommonWebAPI.GetWebApiString() + "/friend/list_request";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 
 	/// <summary>
@@ -104,15 +103,15 @@ public class FriendAPI
 	public static WWW AcceptFriend(string uuid, string friend_invite_code, string client_version)
 	{
 		DebugLogger.Log("AcceptFriend()");
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"friend_invite_code\":\""), friend_invite_code), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"friend_invite_code\":\"" + friend_invite_code + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("original jsonString built");
 		text = Pkcs7Encrypter.encrypt(text);
-		DebugLogger.Log(RuntimeServices.op_Addition("encrypt jsonString: ", text));
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/friend/accept");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		DebugLogger.Log("encrypt jsonString: " + text);
+		string url = CommonWebAPI.GetWebApiString() + "/friend/accept";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 
 	/// <summary>
@@ -121,15 +120,15 @@ public class FriendAPI
 	public static WWW RejectFriend(string uuid, string friend_invite_code, string client_version)
 	{
 		DebugLogger.Log("RejectFriend()");
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"friend_invite_code\":\""), friend_invite_code), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"friend_invite_code\":\"" + friend_invite_code + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("original jsonString built");
 		text = Pkcs7Encrypter.encrypt(text);
-		DebugLogger.Log(RuntimeServices.op_Addition("encrypt jsonString: ", text));
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/friend/reject");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		DebugLogger.Log("encrypt jsonString: " + text);
+		string url = CommonWebAPI.GetWebApiString() + "/friend/reject";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 
 	/// <summary>
@@ -138,29 +137,29 @@ public class FriendAPI
 	public static WWW GetListUserFriend(string uuid, string client_version)
 	{
 		DebugLogger.Log("GetListUserFriend()");
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("original jsonString built");
 		text = Pkcs7Encrypter.encrypt(text);
-		DebugLogger.Log(RuntimeServices.op_Addition("encrypt jsonString: ", text));
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/friend/list_user");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		DebugLogger.Log("encrypt jsonString: " + text);
+		string url = CommonWebAPI.GetWebApiString() + "/friend/list_user";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 
 	public static WWW BorrowFriend(string uuid, string friend_invite_code, string client_version)
 	{
 		DebugLogger.Log("BorrowFriend()");
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"friend_invite_code\":\""), friend_invite_code), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"friend_invite_code\":\"" + friend_invite_code + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("original jsonString built");
 		text = Pkcs7Encrypter.encrypt(text);
-		DebugLogger.Log(RuntimeServices.op_Addition("encrypt jsonString: ", text));
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/friend/borrow");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		DebugLogger.Log("encrypt jsonString: " + text);
+		string url = CommonWebAPI.GetWebApiString() + "/friend/borrow";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 
 	/// <summary>
@@ -170,15 +169,15 @@ public class FriendAPI
 	public static WWW WinFriend(string uuid, string friend_invite_code, string battle_unique_id, string client_version)
 	{
 		DebugLogger.Log("WinFriend()");
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"friend_invite_code\":\""), friend_invite_code), "\",\"battle_unique_id\":\""), battle_unique_id), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"friend_invite_code\":\"" + friend_invite_code + "\",\"battle_unique_id\":\"" + battle_unique_id + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("original jsonString built");
 		text = Pkcs7Encrypter.encrypt(text);
-		DebugLogger.Log(RuntimeServices.op_Addition("encrypt jsonString: ", text));
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/friend/win");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		DebugLogger.Log("encrypt jsonString: " + text);
+		string url = CommonWebAPI.GetWebApiString() + "/friend/win";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 
 	/// <summary>
@@ -188,14 +187,14 @@ public class FriendAPI
 	public static WWW UpdateLeader(string uuid, string gw_type, string gw_level, string gw_strength, string client_version)
 	{
 		DebugLogger.Log("UpdateLeader()");
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"gw_type\":\""), gw_type), "\",\"gw_level\":\""), gw_level), "\",\"gw_strength\":\""), gw_strength), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"gw_type\":\"" + gw_type + "\",\"gw_level\":\"" + gw_level + "\",\"gw_strength\":\"" + gw_strength + "\",\"client_version\":\"" + client_version + "\"}";
 		DebugLogger.Log("original jsonString built");
 		text = Pkcs7Encrypter.encrypt(text);
-		DebugLogger.Log(RuntimeServices.op_Addition("encrypt jsonString: ", text));
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/user/update_leader");
-		DebugLogger.Log(RuntimeServices.op_Addition("urlStr: ", url));
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		DebugLogger.Log("encrypt jsonString: " + text);
+		string url = CommonWebAPI.GetWebApiString() + "/user/update_leader";
+		DebugLogger.Log("urlStr: " + url);
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 }

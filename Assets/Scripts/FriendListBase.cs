@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
-using UnityScript.Lang;
 
 [Serializable]
 public class FriendListBase : WindowBase
@@ -71,32 +69,13 @@ public class FriendListBase : WindowBase
 	protected virtual    void EnableBoxColliders(bool isEnable)
 	{
 		DebugLogger.Log("EnableBoxColliders");
-		UnityEngine.BoxCollider collider = null;
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this._itemColliders);
-		while (enumerator.MoveNext())
+		foreach (UnityEngine.BoxCollider collider in this._itemColliders)
 		{
-			object obj = enumerator.Current;
-			// Entries that are not already BoxCollider are converted before the cast.
-			if (!(obj is UnityEngine.BoxCollider))
-			{
-				obj = RuntimeServices.Coerce(obj, typeof(UnityEngine.BoxCollider));
-			}
-			collider = (UnityEngine.BoxCollider)obj;
 			collider.enabled = isEnable;
-			UnityRuntimeServices.Update(enumerator, collider);
 		}
-		UnityEngine.BoxCollider faceCollider = null;
-		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(this._friendFaceColliders);
-		while (enumerator2.MoveNext())
+		foreach (UnityEngine.BoxCollider faceCollider in this._friendFaceColliders)
 		{
-			object obj2 = enumerator2.Current;
-			if (!(obj2 is UnityEngine.BoxCollider))
-			{
-				obj2 = RuntimeServices.Coerce(obj2, typeof(UnityEngine.BoxCollider));
-			}
-			faceCollider = (UnityEngine.BoxCollider)obj2;
 			faceCollider.enabled = isEnable;
-			UnityRuntimeServices.Update(enumerator2, faceCollider);
 		}
 	}
 	protected virtual    void PreparePrefabs()
@@ -144,7 +123,7 @@ public class FriendListBase : WindowBase
 		// Index of the first friend on the current page; page 3 starts at 20 and covers entries 20
 		// to 29.
 		int first = (this._currentPage -1) * FriendListBase.NUMBER_PER_PAGE;
-		DebugLogger.Log(RuntimeServices.op_Addition("first: ", first));
+		DebugLogger.Log("first: " + first);
 		// Prev and Next are greyed and lose their colliders at the first and last pages.
 		if (this._currentPage == 1) this.MakePrevActiveButton(false);
 		else this.MakePrevActiveButton(true);
@@ -184,7 +163,7 @@ public class FriendListBase : WindowBase
 		String characterID = friendListItemData.characterID;
 		UITexture characterFaceTex = friendListItem.GetFriendTexture();
 		ServerAssets serverAssets = ServerAssets.GetInstance();
-		UnityEngine.AssetBundle assetBundleObj = serverAssets.GetTargetObject(RuntimeServices.op_Addition(ConstantValue.URL_CHARACTER_THUMBNAIL, characterID));
+		UnityEngine.AssetBundle assetBundleObj = serverAssets.GetTargetObject(ConstantValue.URL_CHARACTER_THUMBNAIL + characterID);
 		if (assetBundleObj == null) {
 			DebugLogger.Log("assetBundleObj is null!");
 			// The load runs on UserCharacter.instance, so its lifetime follows that object rather
@@ -204,13 +183,13 @@ public class FriendListBase : WindowBase
 			// The set records thumbnail keys already requested by this window, so each is
 			// downloaded at most once. Once a key is in it, LoadTargetObject is not started again,
 			// even when GetTargetObject still returns null.
-			if (!this._characterIDList.Contains(RuntimeServices.op_Addition(ConstantValue.URL_CHARACTER_THUMBNAIL, characterID))) {
-				this._characterIDList.Add(RuntimeServices.op_Addition(ConstantValue.URL_CHARACTER_THUMBNAIL, characterID));
-				yield return serverAssets.StartCoroutine_Auto(serverAssets.LoadTargetObject(RuntimeServices.op_Addition(ConstantValue.URL_CHARACTER_THUMBNAIL, characterID)));
+			if (!this._characterIDList.Contains(ConstantValue.URL_CHARACTER_THUMBNAIL + characterID)) {
+				this._characterIDList.Add(ConstantValue.URL_CHARACTER_THUMBNAIL + characterID);
+				yield return serverAssets.StartCoroutine_Auto(serverAssets.LoadTargetObject(ConstantValue.URL_CHARACTER_THUMBNAIL + characterID));
 			}
 			// If the bundle is still missing after the load, the face keeps whatever material it
 			// had.
-			UnityEngine.AssetBundle assetBundleObj = serverAssets.GetTargetObject(RuntimeServices.op_Addition(ConstantValue.URL_CHARACTER_THUMBNAIL, characterID));
+			UnityEngine.AssetBundle assetBundleObj = serverAssets.GetTargetObject(ConstantValue.URL_CHARACTER_THUMBNAIL + characterID);
 			if (assetBundleObj != null) {
 				UnityEngine.Texture texture = (UnityEngine.Texture)assetBundleObj.mainAsset;
 				this.SetTexture(characterFaceTex, texture);
@@ -295,7 +274,7 @@ public class FriendListBase : WindowBase
 			this.SetZeroErrorMessage();
 		}
 		this.friendCountLabel.text = count.ToString();
-		DebugLogger.Log(RuntimeServices.op_Addition("friendCount: ", count.ToString()));
+		DebugLogger.Log("friendCount: " + count.ToString());
 		this.friendCountMaxLabel.text = FriendListBase.NUMBER_MAX;
 		// Page count rounds up, so 23 friends give 3 pages and exactly 30 give 3; an empty list
 		// gives 0.
@@ -355,7 +334,7 @@ public class FriendListBase : WindowBase
 	{
 		CharacterParameter characterParameter = CharacterParameterMst.GetInstance().GetParameter(gwTypeStr, gwLevel);
 		int fortifyMaxLevel = characterParameter.fortifyMaxLevel;
-		DebugLogger.Log(RuntimeServices.op_Addition("fortifyMaxLevel: ", fortifyMaxLevel.ToString()));
+		DebugLogger.Log("fortifyMaxLevel: " + fortifyMaxLevel.ToString());
 		friendListItemData.fortifyMaxLevel = fortifyMaxLevel;
 	}
 	private    void OpenVersionErrDialog()

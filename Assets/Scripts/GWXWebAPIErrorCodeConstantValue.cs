@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Result codes for the web API. ERROR_NONE is 1, not 0, so a zero code never means success. The

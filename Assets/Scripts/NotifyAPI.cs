@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class NotifyAPI
@@ -19,11 +18,11 @@ public class NotifyAPI
 	/// </summary>
 	public static WWW GetFriendNotify(string uuid, string client_version)
 	{
-		string text = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("{\"uuid\":\"", uuid), "\",\"client_version\":\""), client_version), "\"}");
+		string text = "{\"uuid\":\"" + uuid + "\",\"client_version\":\"" + client_version + "\"}";
 		text = Pkcs7Encrypter.encrypt(text);
-		string url = RuntimeServices.op_Addition(CommonWebAPI.GetWebApiString(), "/notify/get_notify");
-		WWWForm wWWForm = new WWWForm();
-		wWWForm.AddField("params", text);
-		return new WWW(url, wWWForm);
+		string url = CommonWebAPI.GetWebApiString() + "/notify/get_notify";
+		WWWForm form = new WWWForm();
+		form.AddField("params", text);
+		return new WWW(url, form);
 	}
 }

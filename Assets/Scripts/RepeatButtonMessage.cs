@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Sends functionName to target once on a click. While the button is held, it sends once after
@@ -78,7 +77,7 @@ public class RepeatButtonMessage : MonoBehaviour
 		{
 			return;
 		}
-		DebugLogger.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(target.name, " "), functionName));
+		DebugLogger.Log(target.name + " " + functionName);
 		if (string.IsNullOrEmpty(functionName))
 		{
 			return;

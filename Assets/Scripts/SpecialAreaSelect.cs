@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 /// <summary>
 /// Scrollable list of event areas: one button per area with a localized image, a difficulty badge
@@ -95,7 +93,7 @@ public class SpecialAreaSelect : WindowBase
 		_temporaryData = TemporaryData.GetInstance();
 		_timeManager = TimeManager.GetInstance();
 		_dialogManager = DialogManager.GetInstance();
-		return UnityRuntimeServices.EmptyEnumerator;
+		return new object[0].GetEnumerator();
 	}
 
 	/// <summary>
@@ -291,7 +289,7 @@ public class SpecialAreaSelect : WindowBase
 	protected virtual void CreateNoAreaPopup(string noAreaMessage)
 	{
 		// Closing this dialog leads to the ranking window, not the main menu.
-		_dialogManager.OpenDialog(noAreaMessage, new CompilerGenerated.bcl(ReturnRankingWindow), Language.Get("COMMON_BTN_OK"), SoundEffect.Positive, null, false);
+		_dialogManager.OpenDialog(noAreaMessage, ReturnRankingWindow, Language.Get("COMMON_BTN_OK"), SoundEffect.Positive, null, false);
 	}
 
 	public virtual void ReturnToMainMenu()

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class SpecialStageSelect : StageSelect
@@ -29,7 +27,7 @@ public class SpecialStageSelect : StageSelect
 		WindowState.GetInstance().StartCoroutine_Auto(WindowState.GetInstance().TransitionIn());
 		_listMessage = new List<string>();
 		specialStageSelect.LoadMessage();
-		return UnityRuntimeServices.EmptyEnumerator;
+		return new object[0].GetEnumerator();
 	}
 
 	private void LoadMessage()

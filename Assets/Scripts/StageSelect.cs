@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class StageSelect : WindowBase
@@ -36,7 +34,7 @@ public class StageSelect : WindowBase
 		_stageDataDic = new Dictionary<string, StageData>();
 		_temporaryData = TemporaryData.GetInstance();
 		_dialogManager = DialogManager.GetInstance();
-		return UnityRuntimeServices.EmptyEnumerator;
+		return new object[0].GetEnumerator();
 	}
 
 	public override System.Collections.IEnumerator OnStart()
@@ -47,7 +45,7 @@ public class StageSelect : WindowBase
 		// Area type "2" means limited; any other value is treated as ranking.
 		string message = ((!(_temporaryData.selectedAreaType == "2")) ? StageSelectController.STAGE_TYPE_RANKING : StageSelectController.STAGE_TYPE_LIMITED);
 		stageSelectController.ShowStage(gameObject, stagesPanelGO, message);
-		return UnityRuntimeServices.EmptyEnumerator;
+		return new object[0].GetEnumerator();
 	}
 
 	public override void OnTap(GameObject go)

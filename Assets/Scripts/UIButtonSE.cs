@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Plays a sound by name or by SoundEffect value, on click or on press-down as _trigger selects.
@@ -53,12 +52,12 @@ public class UIButtonSE : MonoBehaviour
 		if (_type == Type.AudioName)
 		{
 			_soundManager.PlaySE(_audioName);
-			DebugLogger.Log(RuntimeServices.op_Addition("PlaySE : ", _audioName));
+			DebugLogger.Log("PlaySE : " + _audioName);
 		}
 		else if (_type == Type.SoundEffect)
 		{
 			_soundManager.PlaySE(_soundEffect);
-			DebugLogger.Log(RuntimeServices.op_Addition("PlaySE : ", _soundEffect));
+			DebugLogger.Log("PlaySE : " + _soundEffect);
 		}
 	}
 
@@ -76,12 +75,12 @@ public class UIButtonSE : MonoBehaviour
 		if (_type == Type.AudioName)
 		{
 			_soundManager.PlaySE(_audioName);
-			DebugLogger.Log(RuntimeServices.op_Addition("PlaySE : ", _audioName));
+			DebugLogger.Log("PlaySE : " + _audioName);
 		}
 		else if (_type == Type.SoundEffect)
 		{
 			_soundManager.PlaySE(_soundEffect);
-			DebugLogger.Log(RuntimeServices.op_Addition("PlaySE : ", _soundEffect));
+			DebugLogger.Log("PlaySE : " + _soundEffect);
 		}
 	}
 }
