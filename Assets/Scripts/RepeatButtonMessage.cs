@@ -24,7 +24,7 @@ public class RepeatButtonMessage : MonoBehaviour
 
 	private bool mRepeat;
 
-	public virtual new void Update()
+	public virtual void Update()
 	{
 		if (mPressed)
 		{
@@ -52,7 +52,7 @@ public class RepeatButtonMessage : MonoBehaviour
 	/// Press and release both clear the timer, and a press clears the repeat flag. A release also
 	/// stops Update from sending, and keeps the flag so that the click after a repeat sends nothing.
 	/// </summary>
-	public virtual new void OnPress(bool isPressed)
+	public virtual void OnPress(bool isPressed)
 	{
 		if (enabled)
 		{
@@ -62,7 +62,7 @@ public class RepeatButtonMessage : MonoBehaviour
 		}
 	}
 
-	public virtual new void OnClick()
+	public virtual void OnClick()
 	{
 		if (enabled && !mRepeat)
 		{
@@ -71,7 +71,7 @@ public class RepeatButtonMessage : MonoBehaviour
 		}
 	}
 
-	public virtual new void Send(string functionName)
+	public virtual void Send(string functionName)
 	{
 		if (target == null)
 		{

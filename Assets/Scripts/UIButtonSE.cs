@@ -38,7 +38,7 @@ public class UIButtonSE : MonoBehaviour
 		_trigger = Trigger.OnClick;
 	}
 
-	public virtual new void OnClick()
+	public virtual void OnClick()
 	{
 		if (_trigger != Trigger.OnClick)
 		{
@@ -61,7 +61,7 @@ public class UIButtonSE : MonoBehaviour
 		}
 	}
 
-	public virtual new void OnPress(bool isPressed)
+	public virtual void OnPress(bool isPressed)
 	{
 		// Only the press-down edge plays, so one press makes one sound. The release is ignored.
 		if (!isPressed || _trigger != Trigger.OnPress)

@@ -24,7 +24,7 @@ public class UIScrollView : MonoBehaviour
 		landscapeClipRange = new Vector4(5, 25, 560, 300);
 	}
 
-	public virtual new void Awake()
+	public virtual void Awake()
 	{
 		_myTransform = transform;
 	}
@@ -32,18 +32,18 @@ public class UIScrollView : MonoBehaviour
 	/// <summary>
 	/// Needs Awake to have run first, and a UIPanel on the same GameObject.
 	/// </summary>
-	public virtual new void ChangeOrientation(bool isPortrait)
+	public virtual void ChangeOrientation(bool isPortrait)
 	{
-		UIPanel uIPanel = gameObject.GetComponent<UIPanel>();
+		UIPanel panel = gameObject.GetComponent<UIPanel>();
 		if (isPortrait)
 		{
 			_myTransform.localPosition = portraitPresentList;
-			uIPanel.clipRange = portraitClipRange;
+			panel.clipRange = portraitClipRange;
 		}
 		else
 		{
 			_myTransform.localPosition = landscapePresentList;
-			uIPanel.clipRange = landscapeClipRange;
+			panel.clipRange = landscapeClipRange;
 		}
 	}
 }
