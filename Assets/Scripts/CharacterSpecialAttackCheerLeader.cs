@@ -83,12 +83,12 @@ public class CharacterSpecialAttackCheerLeader : ProjectileBase
         int count = 0;
         for (int i = 0; i < go.Length; i++)
         {
-            CharacterSpecialAttackCheerLeader attackCharacterSpawnPoint = go[i].GetComponent<CharacterSpecialAttackCheerLeader>();
-            if (attackCharacterSpawnPoint.character == _character)
+            CharacterSpecialAttackCheerLeader attack = go[i].GetComponent<CharacterSpecialAttackCheerLeader>();
+            if (attack.character == _character)
                 count++;
         }
 
-        return count == 0 ? true : false;
+        return count == 0;
     }
 
     void SetActiveGrid()
@@ -97,7 +97,7 @@ public class CharacterSpecialAttackCheerLeader : ProjectileBase
 
         // Each sprite index maps to the same index in GRID_DIRECTION, so the array must hold at
         // most six sprites in that order.
-        for (int i = 0; i < (_gridViewArray).Length; i++)
+        for (int i = 0; i < _gridViewArray.Length; i++)
         {
             if (moveablePosition.Contains(GRID_DIRECTION[i]) == false)
                 _gridViewArray[i].gameObject.active = false;
@@ -134,7 +134,7 @@ public class CharacterSpecialAttackCheerLeader : ProjectileBase
             return;
         }
 
-        for (int i = 0; i < (_gridViewArray).Length; i++)
+        for (int i = 0; i < _gridViewArray.Length; i++)
         {
             Color color = _gridViewArray[i].color;
             color.a += _blinkAlphaAmount;
@@ -153,7 +153,7 @@ public class CharacterSpecialAttackCheerLeader : ProjectileBase
     {
         if (!_isBlinkCompleted)
         {
-            for (int i = 0; i < (_gridViewArray).Length; i++)
+            for (int i = 0; i < _gridViewArray.Length; i++)
             {
                 Color color = _gridViewArray[i].color;
                 color.a = 0;

@@ -21,14 +21,14 @@ public class EnergyCircularMotion : MonoBehaviour {
 	float check_time = 0.0f;
 	
 	public void Start(){
-		GameObject tmp = (GameObject)Resources.Load("WindowItems/TeamEnhance/EnergySpriteAnimaiton",typeof(GameObject));
-		GameObject lightTmp = (GameObject)Resources.Load("WindowItems/TeamEnhance/LightEffect",typeof(GameObject));
-		this._lightEffect = NGUITools.AddChild(this.gameObject,lightTmp);
+		GameObject energyPrb = (GameObject)Resources.Load("WindowItems/TeamEnhance/EnergySpriteAnimaiton",typeof(GameObject));
+		GameObject lightPrb = (GameObject)Resources.Load("WindowItems/TeamEnhance/LightEffect",typeof(GameObject));
+		this._lightEffect = NGUITools.AddChild(this.gameObject,lightPrb);
 		this._lightEffect.transform.localScale = new Vector3(150,150,1);
 		this._lightColor = this._lightEffect.GetComponent<TweenColor>();
 		
 		for(int i=0;i<5;i++){
-			this._energy[i] = NGUITools.AddChild(this.gameObject,tmp);
+			this._energy[i] = NGUITools.AddChild(this.gameObject,energyPrb);
 			this._energy[i].transform.localScale = new Vector3(0,0,1);
 			this._radius[i] = 300;
 			// Five orbs are spaced 72 degrees apart, and each starts 300 units out.

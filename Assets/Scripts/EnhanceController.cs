@@ -22,10 +22,10 @@ public class EnhanceController : MonoBehaviour {
 		CharacterParameterMst characterParameterMst = CharacterParameterMst.GetInstance();
 		CharacterParameterBuilder characterParameterBuilder = CharacterParameterBuilder.GetInstance();
 
-		CharacterParameter characterPareterSrc = characterParameterMst.GetParameter(characterID, 1);
+		CharacterParameter characterParameterSrc = characterParameterMst.GetParameter(characterID, 1);
 
-		for (int level = presentLevel; level <= characterPareterSrc.fortifyMaxLevel; level++) {
-			CharacterParameter characterParameter = characterParameterBuilder.BuildParameter((CharacterParameter)characterPareterSrc.Clone(), level);
+		for (int level = presentLevel; level <= characterParameterSrc.fortifyMaxLevel; level++) {
+			CharacterParameter characterParameter = characterParameterBuilder.BuildParameter((CharacterParameter)characterParameterSrc.Clone(), level);
 
 			parameters.Add(characterParameter);
 		}

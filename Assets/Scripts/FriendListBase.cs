@@ -89,7 +89,7 @@ public class FriendListBase : WindowBase
 		// The face is a child of the list item; ShowFriendDetailForFace and ShowFriendParams
 		// depend on this, reading FriendListItem from the tapped object's parent.
 		UnityEngine.GameObject characterGridItemGO = NGUITools.AddChild(friendItemGO, this._characterGridItemPrb);
-		var characterGridItem_ = characterGridItemGO.GetComponent<CharacterGridItem>();
+		var characterGridItem = characterGridItemGO.GetComponent<CharacterGridItem>();
 		var gridItemMessageComponent = characterGridItemGO.GetComponent<GridItemMessage>();
 		// A tap on the face opens the detail window; a long press opens the stats view.
 		gridItemMessageComponent.target = this.gameObject;
@@ -104,18 +104,18 @@ public class FriendListBase : WindowBase
 		UnityEngine.Transform trans = friendItemGO.transform;
 		// Slots stack downward ITEM_DELTA_Y apart, so slot 9 sits at y = -990.
 		trans.localPosition = new UnityEngine.Vector3(0 ,- FriendListBase.ITEM_DELTA_Y * i , -1);
-		FriendListItem friendListItem_ = trans.GetComponent<FriendListItem>();
-		friendListItem_.characterGridItem = characterGridItem_;
+		FriendListItem friendListItem = trans.GetComponent<FriendListItem>();
+		friendListItem.characterGridItem = characterGridItem;
 		// Face and row colliders start disabled and are kept in lists so EnableBoxColliders can
 		// switch them on once a page is filled.
-		friendListItem_.characterGridItem.boxCollider.enabled = false;
-		this.friendListItems.Add(friendListItem_);
-		this._friendFaceColliders.Add(characterGridItem_.boxCollider);
-		UIButtonMessage UIButtonMessageComponent = trans.GetComponent<UIButtonMessage>();
+		friendListItem.characterGridItem.boxCollider.enabled = false;
+		this.friendListItems.Add(friendListItem);
+		this._friendFaceColliders.Add(characterGridItem.boxCollider);
+		UIButtonMessage buttonMessage = trans.GetComponent<UIButtonMessage>();
 		UnityEngine.BoxCollider boxCollider = trans.GetComponent<UnityEngine.BoxCollider>();
 		boxCollider.enabled = false;
 		this._itemColliders.Add(boxCollider);
-		UIButtonMessageComponent.target = this.gameObject;
+		buttonMessage.target = this.gameObject;
 	}
 	protected virtual    IEnumerator SetupFriends()
 	{
@@ -203,7 +203,6 @@ public class FriendListBase : WindowBase
 		UnityEngine.Material tempMaterial = new UnityEngine.Material(UnityEngine.Shader.Find("Unlit/Transparent Colored"));
 		tempMaterial.mainTexture = texture;
 		characterFaceTexture.material = tempMaterial;
-		tempMaterial = null;
 	}
 	protected virtual    IEnumerator GoPrev()
 	{
@@ -310,25 +309,23 @@ public class FriendListBase : WindowBase
 	}
 	protected virtual    void ShowFriendDetailForFace(UnityEngine.GameObject go)
 	{
-		FriendListBase self_ = this;
 		DebugLogger.Log("ShowFriendDetailForFace()");
 		SoundManager.GetInstance().PlaySE(SoundEffect.Positive);
 		FriendListItem friendListItemComponent = go.transform.parent.GetComponent<FriendListItem>();
 		if (friendListItemComponent.isCorrectVersion) {
 			friendListItemComponent.SaveFriendInfo();
-			WindowState.GetInstance().ChangeStateTo(self_.nextWindowState);
-		} else self_.OpenVersionErrDialog();
+			WindowState.GetInstance().ChangeStateTo(this.nextWindowState);
+		} else this.OpenVersionErrDialog();
 	}
 	protected virtual    void ShowFriendDetail(UnityEngine.GameObject go)
 	{
-		FriendListBase self_ = this;
 		DebugLogger.Log("ShowFriendDetail()");
 		// go is the row itself, whose UIButtonMessage targets this window.
 		FriendListItem friendListItemComponent = go.GetComponent<FriendListItem>();
 		if (friendListItemComponent.isCorrectVersion) {
 			friendListItemComponent.SaveFriendInfo();
-			WindowState.GetInstance().ChangeStateTo(self_.nextWindowState);
-		} else self_.OpenVersionErrDialog();
+			WindowState.GetInstance().ChangeStateTo(this.nextWindowState);
+		} else this.OpenVersionErrDialog();
 	}
 	protected virtual    void SetFortifyMaxLevel(string gwTypeStr, int gwLevel, FriendListItemData friendListItemData)
 	{

@@ -47,10 +47,10 @@ public class LocalizationManager : MonoBehaviour
 
 		if(uiWidget!= null && assetName!= null)
 		{
-			string[] tmp = assetName.Split('_');
+			string[] parts = assetName.Split('_');
 
 			// Keeps the part after the last underscore: "Menu_Atlas_Shop" becomes "Shop".
-			assetName = tmp[tmp.Length-1];
+			assetName = parts[parts.Length-1];
 
 			LanguageAsset.GetInstance().Add(uiWidget, assetName, 1);
 			yield return StartCoroutine(LanguageAsset.GetInstance().DownloadAsset());	
@@ -61,9 +61,7 @@ public class LocalizationManager : MonoBehaviour
 				((UISprite)uiWidget).spriteName = spriteName;
 			}
 
-			var mColor = Color.white;
-
-			uiWidget.color = mColor;
+			uiWidget.color = Color.white;
 			uiWidget.MakePixelPerfect();
 			// Applied after MakePixelPerfect, which resets the size.
 			transform.localScale *= scale;

@@ -126,20 +126,20 @@ public class SpecialAreaSelect : WindowBase
 	/// </summary>
 	protected virtual void AddTimePlate(GameObject areaButtonGO, StageData areaData)
 	{
-		int num = areaData.limitedTimeType;
-		GameObject original = (GameObject)Resources.Load("WindowItems/CommonLabel", typeof(GameObject));
-		UILabel component = NGUITools.AddChild(areaButtonGO, original).GetComponent<UILabel>();
-		Transform transform = component.transform;
+		int limitedTimeType = areaData.limitedTimeType;
+		GameObject commonLabelPrb = (GameObject)Resources.Load("WindowItems/CommonLabel", typeof(GameObject));
+		UILabel label = NGUITools.AddChild(areaButtonGO, commonLabelPrb).GetComponent<UILabel>();
+		Transform transform = label.transform;
 		transform.localPosition = new Vector3(0f, -105f, -1f);
 		transform.localScale = new Vector3(45f, 45f, 1f);
-		component.color = Color.red;
-		if (num == ConstantValue.LIMITED_TIME_TYPE_DATE)
+		label.color = Color.red;
+		if (limitedTimeType == ConstantValue.LIMITED_TIME_TYPE_DATE)
 		{
-			SetTimeLeftForDate(component, areaData);
+			SetTimeLeftForDate(label, areaData);
 		}
-		else if (num == ConstantValue.LIMITED_TIME_TYPE_WEEK)
+		else if (limitedTimeType == ConstantValue.LIMITED_TIME_TYPE_WEEK)
 		{
-			SetTimeLeftForWeek(component);
+			SetTimeLeftForWeek(label);
 		}
 	}
 
@@ -151,11 +151,11 @@ public class SpecialAreaSelect : WindowBase
 		}
 		// Only whole seconds are subtracted, and the reference time is reset to now. For example,
 		// 1.7 s elapsed counts as 1 s.
-		float num = Time.realtimeSinceStartup - _prevTime;
-		int num2 = (int)num;
-		if (num2 >= 1)
+		float elapsed = Time.realtimeSinceStartup - _prevTime;
+		int elapsedSeconds = (int)elapsed;
+		if (elapsedSeconds >= 1)
 		{
-			UpdateTimeLeft(num2);
+			UpdateTimeLeft(elapsedSeconds);
 			_prevTime = Time.realtimeSinceStartup;
 		}
 	}
@@ -183,11 +183,11 @@ public class SpecialAreaSelect : WindowBase
 	protected virtual string SetTimeLeftForDate(UILabel label, StageData areaData)
 	{
 		string lastestTime = _timeManager.lastestTime;
-		string[] array = areaData.limitedTime.Split('_');
-		double num = TimeManager.DiffBetweenTwoDateTimesInSecond(array[1] + "-00-00", lastestTime);
-		label.text = GetTimeLeft((int)num);
+		string[] limitedTime = areaData.limitedTime.Split('_');
+		double timeLeft = TimeManager.DiffBetweenTwoDateTimesInSecond(limitedTime[1] + "-00-00", lastestTime);
+		label.text = GetTimeLeft((int)timeLeft);
 		_areaTimeLeftLabelList.Add(label);
-		_areaTimeLeftSecond.Add(num);
+		_areaTimeLeftSecond.Add(timeLeft);
 		return null;
 	}
 
@@ -243,7 +243,7 @@ public class SpecialAreaSelect : WindowBase
 			areaButtonGO.name = i.ToString();
 			// The x position steps by CELL_WIDTH. For example, i=0 gives -240, i=1 gives 0 and i=2
 			// gives 240.
-			areaButtonTrans.localPosition = new Vector3(STARTING_POINT_X + (float)(CELL_WIDTH * i), STARTING_POINT_Y, 0f);
+			areaButtonTrans.localPosition = new Vector3(STARTING_POINT_X + CELL_WIDTH * i, STARTING_POINT_Y, 0f);
 			areaButtonGO.GetComponent<UIDragPanelContents>().draggablePanel = _draggablePanel;
 			UIDragPanelContents uiDragPanel = areaButtonGO.GetComponent<UIDragPanelContents>();
 			// This assignment replaces the one two lines above, so the stages panel's own
@@ -266,18 +266,18 @@ public class SpecialAreaSelect : WindowBase
 		string result = null;
 		if (second >= 86400)
 		{
-			int num = second / 86400;
-			result = _dayLeft.Replace("{X0}", num.ToString());
+			int days = second / 86400;
+			result = _dayLeft.Replace("{X0}", days.ToString());
 		}
 		else if (second >= 3600)
 		{
-			int num2 = second / 3600;
-			result = _hourLeft.Replace("{X0}", num2.ToString());
+			int hours = second / 3600;
+			result = _hourLeft.Replace("{X0}", hours.ToString());
 		}
 		else if (second >= 60)
 		{
-			int num3 = second / 60;
-			result = _minuteLeft.Replace("{X0}", num3.ToString());
+			int minutes = second / 60;
+			result = _minuteLeft.Replace("{X0}", minutes.ToString());
 		}
 		else
 		{
@@ -352,7 +352,7 @@ public class SpecialAreaSelect : WindowBase
 			string url = "Localize/" + currentLanguage + "/AreaSelect/" + assetName;
 			// The server texture path is Localize/<language>/AreaSelect/<base name><icon ID>.
 			yield return serverAssets.StartCoroutine_Auto(serverAssets.LoadTargetTexture(url));
-			material.mainTexture = (Texture)serverAssets.GetTargetTexture(url);
+			material.mainTexture = serverAssets.GetTargetTexture(url);
 			// If there is no server texture, a built-in default is chosen by base name and
 			// language. Other combinations load the bare folder path.
 			if (material.mainTexture == null)

@@ -14,19 +14,17 @@ public class SpecialStageSelect : StageSelect
 
 	public override System.Collections.IEnumerator OnStart()
 	{
-		SpecialStageSelect specialStageSelect = this;
 		// The data is fetched with the previous area type before it is overwritten with "2" below.
 		_stageDataDic = _stageDataManager.GetDataForNormalAreaSelect(_temporaryData.selectedAreaType, _temporaryData.selectedDifficulty);
 		_stageDataDic.Remove("0");
 		_temporaryData.selectedAreaType = "2";
 		stageNameLabel.text = Language.Get("WINDOW_TITLE_SpecialStageSelect");
-		string message = StageSelectController.STAGE_TYPE_LIMITED;
-		stageSelectController.ShowStage(gameObject, stagesPanelGO, message);
+		stageSelectController.ShowStage(gameObject, stagesPanelGO, StageSelectController.STAGE_TYPE_LIMITED);
 		// Back navigation from the stage list returns to the limited area select.
 		CommonViewManager.GetInstance().backTitle = WindowState.State.LimitedAreaSelect;
 		WindowState.GetInstance().StartCoroutine_Auto(WindowState.GetInstance().TransitionIn());
 		_listMessage = new List<string>();
-		specialStageSelect.LoadMessage();
+		LoadMessage();
 		return new object[0].GetEnumerator();
 	}
 

@@ -43,7 +43,7 @@ public class StageSelect : WindowBase
 		// The entry under key "0" is excluded from the stage list.
 		_stageDataDic.Remove("0");
 		// Area type "2" means limited; any other value is treated as ranking.
-		string message = ((!(_temporaryData.selectedAreaType == "2")) ? StageSelectController.STAGE_TYPE_RANKING : StageSelectController.STAGE_TYPE_LIMITED);
+		string message = _temporaryData.selectedAreaType == "2" ? StageSelectController.STAGE_TYPE_LIMITED : StageSelectController.STAGE_TYPE_RANKING;
 		stageSelectController.ShowStage(gameObject, stagesPanelGO, message);
 		return new object[0].GetEnumerator();
 	}
@@ -63,8 +63,8 @@ public class StageSelect : WindowBase
 	{
 		// Only the last character of the button name becomes the selected stage. For example,
 		// "Stage3" gives "3". An empty name makes the index -1.
-		int num = stageName.Length - 1;
-		TemporaryData.GetInstance().selectedStage = stageName.Substring(num, 1);
+		int lastIndex = stageName.Length - 1;
+		TemporaryData.GetInstance().selectedStage = stageName.Substring(lastIndex, 1);
 		WindowState.GetInstance().ChangeStateTo(WindowState.State.FriendSelect);
 	}
 

@@ -34,9 +34,8 @@ public class TeamEnhance : WindowBase {
 		GameObject resource = (GameObject)Resources.Load ("WindowItems/SortPanel");
 		GameObject item = NGUITools.AddChild(this.gameObject, resource);
 		// Parked off-screen at x 2000 and kept hidden until OnSortPanel shows it.
-		item.transform.localPosition = new Vector3(2000, 0, (-20));
+		item.transform.localPosition = new Vector3(2000, 0, -20);
 
-		resource = null;
 		sortPanel = item.GetComponent<SortPanel>();
 		sortPanel.SetEvent(this.gameObject, "OnSort");
 		sortPanel.StartCoroutine(sortPanel.Hide());
@@ -138,8 +137,8 @@ public class TeamEnhance : WindowBase {
 		WindowState.GetInstance().ChangeStateTo(WindowState.State.Detail);
 	}
 
-	void AddRegularEffect(GameObject x) {
-		CharacterGridItem characterGridItem = x.GetComponent<CharacterGridItem>();
+	void AddRegularEffect(GameObject item) {
+		CharacterGridItem characterGridItem = item.GetComponent<CharacterGridItem>();
 
 		List<Material> materialList = new List<Material>();
 		string currentLanguage = Language.CurrentLanguage().ToString ();
@@ -152,15 +151,15 @@ public class TeamEnhance : WindowBase {
 		    characterGridItem.data.param != null && 
 		    characterGridItem.data.param.characterID != null &&
 		    units.ContainsValue(characterGridItem.data.param.characterID)
-		    ) materialList.Add((Material)Resources.Load(("WindowItems/CharacterIconEffect/Materials/Regular_" + currentLanguage), typeof(Material)));
+		    ) materialList.Add((Material)Resources.Load("WindowItems/CharacterIconEffect/Materials/Regular_" + currentLanguage, typeof(Material)));
 
 		if (materialList.Count > 0) {
-			GameObject tmp = (GameObject)Resources.Load("WindowItems/CharacterIconEffect/CharacterIconEffect", typeof(GameObject));
-			CharacterIconEffect characterIconEffect = tmp.GetComponent<CharacterIconEffect>();
+			GameObject effectPrb = (GameObject)Resources.Load("WindowItems/CharacterIconEffect/CharacterIconEffect", typeof(GameObject));
+			CharacterIconEffect characterIconEffect = effectPrb.GetComponent<CharacterIconEffect>();
 			// The material list is set on the loaded prefab so the added child carries it.
 			characterIconEffect.materialList = materialList;
 
-			GameObject effect = NGUITools.AddChild(x, tmp);
+			GameObject effect = NGUITools.AddChild(item, effectPrb);
 			// Places the effect at z -1, in front of the icon.
 			effect.transform.localPosition = new Vector3(effect.transform.localPosition.x, effect.transform.localPosition.y, -1);
 		}

@@ -56,9 +56,8 @@ public class TutorialProgress : MonoBehaviour
         if (!_instance)
         {
             GameObject window = GameObject.Find("Window");
-            GameObject TutorialProgressPrefab = (GameObject)Resources.Load("WindowItems/TutorialProgress", typeof(GameObject));
-            _instance = NGUITools.AddChild(window, TutorialProgressPrefab).GetComponent<TutorialProgress>();
-            TutorialProgressPrefab = null;
+            GameObject tutorialProgressPrb = (GameObject)Resources.Load("WindowItems/TutorialProgress", typeof(GameObject));
+            _instance = NGUITools.AddChild(window, tutorialProgressPrb).GetComponent<TutorialProgress>();
         }
 
         return _instance;
@@ -97,9 +96,8 @@ public class TutorialProgress : MonoBehaviour
         Vector3 localPosition = _tutorialTwinkleAni.transform.localPosition;
         localPosition.y = changeYPos;
         _tutorialTwinkleAni.transform.localPosition = localPosition;
-        int zPos = 0;
         localPosition = _tutorialTwinkleAni.transform.localPosition;
-        localPosition.z = zPos;
+        localPosition.z = 0;
         _tutorialTwinkleAni.transform.localPosition = localPosition;
     }
 
@@ -210,7 +208,7 @@ public class TutorialProgress : MonoBehaviour
 
     private IEnumerator PlayTutorialTwinkleAni()
     {
-        Transform[] transList = _tutorialTwinkleAni.GetComponentsInChildren<Transform>() as Transform[];
+        Transform[] transList = _tutorialTwinkleAni.GetComponentsInChildren<Transform>();
 
         List<GameObject> animList = new List<GameObject>();
         List<GameObject> moveUpList = new List<GameObject>();
