@@ -323,7 +323,7 @@ public class ActionPointViewer : MonoBehaviour
 		var dateTime  = TimeManager.ConvertStringToDateTime(updateTime);
 		// The date moves forward only by whole recovered hearts, so the seconds left over carry
 		// toward the next heart. Example: 600 s per heart, 2 hearts, so 20 minutes.
-		dateTime = dateTime.AddMinutes((double)(ConstantValue.ONE_AP_RECOVERY_SECONDS / 60 * recoveryAP));
+		dateTime = dateTime.AddMinutes(ConstantValue.ONE_AP_RECOVERY_SECONDS / 60 * recoveryAP);
 		_dateTime = dateTime.ToString("yyyy-MM-dd-HH-mm-ss");
 
 		_userData.UpdateColumn(UserData.ACTION_POINT_UPDATE_DATE, _dateTime);
@@ -517,7 +517,7 @@ public class ActionPointViewer : MonoBehaviour
 			UserFund.UpdateGem(_userGem);
 			
 			long accountID  = 0;
-			long value      = long.Parse(recoveryPrice.ToString());
+			long value      = recoveryPrice;
 			
 			FiveRocksManager fiveRocksManager = FiveRocksManager.GetInstance();
 			
@@ -659,7 +659,7 @@ public class ActionPointViewer : MonoBehaviour
 			// changes.
 			if (_possessionAP <= ConstantValue.MAX_SHOWED_ACTION_POINT) {
 				// _possessionAP - 1 is the last filled heart. This needs at least one held point.
-				_pointSpriteList[(_possessionAP - 1)].spriteName = HEART_EMPTY;
+				_pointSpriteList[_possessionAP - 1].spriteName = HEART_EMPTY;
 			}
 		}
 		// The label shows the count after spending, before the stored value is written.

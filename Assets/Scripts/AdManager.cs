@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-[System.SerializableAttribute()]
+[System.Serializable]
 public class AdManager : MonoBehaviour
 {
 	[System.NonSerialized()]
@@ -29,8 +29,8 @@ public class AdManager : MonoBehaviour
 	{
 		if (_instance == null)
 		{
-			_instance = FindObjectOfType((typeof(AdManager))) as AdManager;
-			if (_instance == null) _instance = (new GameObject(("AdManager"))).AddComponent(("AdManager")) as AdManager;
+			_instance = FindObjectOfType(typeof(AdManager)) as AdManager;
+			if (_instance == null) _instance = new GameObject("AdManager").AddComponent("AdManager") as AdManager;
 		}
 		return _instance;
 	}
@@ -47,7 +47,7 @@ public class AdManager : MonoBehaviour
 
 	public virtual void Hide()
 	{
-		DebugLogger.Log((("Hide")));
+		DebugLogger.Log("Hide");
 		HideAdMobAndroid();
 	}
 
@@ -61,18 +61,17 @@ public class AdManager : MonoBehaviour
 		int height = 50;
 		int x = 0;
 		int y = 0;
-		AdPosition _enum0 = pos;
-		if (_enum0 == AdPosition.CenterCenter)
+		if (pos == AdPosition.CenterCenter)
 		{
 			x = (int)(Screen.width / 2 / scale - width / 2);
 			y = (int)(Screen.height / 2 / scale - height / 2);
 		}
-		else if (_enum0 == AdPosition.LeftBottom)
+		else if (pos == AdPosition.LeftBottom)
 		{
 			x = 0;
 			y = (int)(Screen.height / scale - height);
 		}
-		else if (_enum0 == AdPosition.CenterBottom)
+		else if (pos == AdPosition.CenterBottom)
 		{
 			x = (int)(Screen.width / 2 / scale - width / 2);
 			y = (int)(Screen.height / scale - height);
@@ -83,8 +82,8 @@ public class AdManager : MonoBehaviour
 		// only on creation and wraps after the third.
 		if (_iMobileAds.ContainsKey(pos))
 		{
-			iMobile.showIMobileAdView(((int)_iMobileAds[pos]));
-			_iMobileId = (int)_iMobileAds[pos];
+			iMobile.showIMobileAdView(_iMobileAds[pos]);
+			_iMobileId = _iMobileAds[pos];
 		}
 		else
 		{
@@ -106,16 +105,15 @@ public class AdManager : MonoBehaviour
 		float scale = AdMobAndroid.getScreenDensity();
 		int width = 320;
 		int height = 50;
-		AdPosition _enum0 = pos;
 		// AdMob positions are in pixels, so the banner size is scaled up by density instead. At
 		// scale 3 on 1080x1920, CenterBottom gives x = 540 - 480 = 60 and y = 1920 - 150 = 1770.
 		// Positions not listed here create no banner.
-		if (_enum0 == AdPosition.CenterCenter) AdMobAndroid.createBanner(AdMobAndroidAd.phone320x50, Screen.width / 2 - width / 2 * scale, Screen.height / 2 - height / 2 * scale); else if (_enum0 == AdPosition.LeftBottom) AdMobAndroid.createBanner(AdMobAndroidAd.phone320x50, 0, Screen.height - height * scale); else if (_enum0 == AdPosition.CenterBottom) AdMobAndroid.createBanner(AdMobAndroidAd.phone320x50, Screen.width / 2 - width / 2 * scale, Screen.height - height * scale);
+		if (pos == AdPosition.CenterCenter) AdMobAndroid.createBanner(AdMobAndroidAd.phone320x50, Screen.width / 2 - width / 2 * scale, Screen.height / 2 - height / 2 * scale); else if (pos == AdPosition.LeftBottom) AdMobAndroid.createBanner(AdMobAndroidAd.phone320x50, 0, Screen.height - height * scale); else if (pos == AdPosition.CenterBottom) AdMobAndroid.createBanner(AdMobAndroidAd.phone320x50, Screen.width / 2 - width / 2 * scale, Screen.height - height * scale);
 	}
 
 	public virtual void HideAdMobAndroid()
 	{
-		DebugLogger.Log((("HideAdMobAndroid")));
+		DebugLogger.Log("HideAdMobAndroid");
 		AdMobAndroid.hideBanner(true);
 	}
 }

@@ -41,8 +41,8 @@ public class DataInheritRetrieveManager : MonoBehaviour
 		_lostPasswordButtonPrb = Resources.Load("WindowItems/UILabelButton") as GameObject;
 		_emailInputPrb = Resources.Load("WindowItems/EmailInput") as GameObject;
 
-		startButton.label.text = Language.Get(PLAY_NEW_GAME) as string ;
-		transferButton.label.text = Language.Get(LOGIN_WITH_EMAIL) as string ;
+		startButton.label.text = Language.Get(PLAY_NEW_GAME) ;
+		transferButton.label.text = Language.Get(LOGIN_WITH_EMAIL) ;
 
 	    CreateAskInheritDataPopup();
 	}
@@ -91,8 +91,8 @@ public class DataInheritRetrieveManager : MonoBehaviour
 	void CreatePlayNewGameConfirmPopup()
 	{		
 		_popup.Hide();
-		_popup.DrawVertical(new ActionCallable(ConfirmedNewGame), Language.Get(COMMON_BTN_OK) as string, SoundEffect.Positive, 
-	    						new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_CANCEL) as string, SoundEffect.Positive, Language.Get(PLAY_NEW_GAME_CONFIRM)as string) ;
+		_popup.DrawVertical(new ActionCallable(ConfirmedNewGame), Language.Get(COMMON_BTN_OK), SoundEffect.Positive, 
+	    						new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_CANCEL), SoundEffect.Positive, Language.Get(PLAY_NEW_GAME_CONFIRM)) ;
 	}
 
 	public virtual void ConfirmedNewGame()
@@ -105,8 +105,8 @@ public class DataInheritRetrieveManager : MonoBehaviour
 	{
 		_popup	= DataInheritPopup.GetInstance();
 		_popup.Hide();
-		_popup.Draw(new ActionCallable(VerifyAccountDelegate), Language.Get(COMMON_BTN_OK) as string, SoundEffect.Positive, 
-		     					new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_CANCEL) as string, SoundEffect.Negative, string.Empty) ;
+		_popup.Draw(new ActionCallable(VerifyAccountDelegate), Language.Get(COMMON_BTN_OK), SoundEffect.Positive, 
+		     					new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_CANCEL), SoundEffect.Negative, string.Empty) ;
 
 		// Any earlier input is destroyed first, so reopening the popup never stacks a second set
 		// of fields.
@@ -118,7 +118,7 @@ public class DataInheritRetrieveManager : MonoBehaviour
 
 		GameObject go = NGUITools.AddChild(_popup.gameObject, _accountInputPrb);
 		_accountInput = go.GetComponent<AccountInput>() ;
-		_accountInput.title.text = Language.Get(DATA_INHERIT_LOGIN_POPUP) as string ;
+		_accountInput.title.text = Language.Get(DATA_INHERIT_LOGIN_POPUP) ;
 
 		// Each field comes from a fresh prefab instance, so the 50-unit downward shift is applied
 		// only once.
@@ -151,7 +151,7 @@ public class DataInheritRetrieveManager : MonoBehaviour
 	{
 		_popup	= DataInheritPopup.GetInstance();
 		_popup.Hide();
-		_popup.Draw(new ActionCallable(CreateVerifyAccountPopup), Language.Get(COMMON_BTN_RETURN) as string, SoundEffect.Positive, Language.Get(VERIFY_ACCOUNT_FAILED) as string) ;
+		_popup.Draw(new ActionCallable(CreateVerifyAccountPopup), Language.Get(COMMON_BTN_RETURN), SoundEffect.Positive, Language.Get(VERIFY_ACCOUNT_FAILED)) ;
 		CreateLostPasswordButton(new Vector3(0, -93, 0));
 	}
 
@@ -160,7 +160,7 @@ public class DataInheritRetrieveManager : MonoBehaviour
 		DebugLogger.Log("CreateDownloadDataSucceededPopup");
 
 		_popup.Hide();
-		_popup.Draw(new ActionCallable(Reboot), Language.Get(COMMON_BTN_OK) as string, SoundEffect.Positive, Language.Get(LOAD_DATA_SUCCEEDED) as string) ;
+		_popup.Draw(new ActionCallable(Reboot), Language.Get(COMMON_BTN_OK), SoundEffect.Positive, Language.Get(LOAD_DATA_SUCCEEDED)) ;
 	}
 
 	/// <summary>
@@ -171,7 +171,7 @@ public class DataInheritRetrieveManager : MonoBehaviour
 		DebugLogger.LogError("CreateDownloadDataFailedPopup :" + resultCode);
 
 		_popup.Hide();
-		_popup.Draw(new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_RETURN) as string, SoundEffect.Positive, Language.Get(DataInheritManager.DATA_RESULT_CODE[resultCode]) as string) ;
+		_popup.Draw(new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_RETURN), SoundEffect.Positive, Language.Get(DataInheritManager.DATA_RESULT_CODE[resultCode])) ;
 
 		// Only the communication failure switches to the system window style. Because the popup is
 		// a shared instance, the style stays until CreateAskInheritDataPopup restores the tutorial
@@ -194,15 +194,15 @@ public class DataInheritRetrieveManager : MonoBehaviour
 		DebugLogger.Log("Data is newer than this app version.");
 
 		_popup.Hide();
-		_popup.Draw(new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_OK) as string, SoundEffect.Positive, Language.Get(DATA_INHERIT_NEWER_VERSION) as string) ;
+		_popup.Draw(new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_OK), SoundEffect.Positive, Language.Get(DATA_INHERIT_NEWER_VERSION)) ;
 	}
 
 	void CreateSendEmailToResetPasswordPopup()
 	{
 		_popup	= DataInheritPopup.GetInstance();
 		_popup.Hide();
-		_popup.Draw(new ActionCallable(SendMailToResetPasswordDelegate), Language.Get(COMMON_BTN_OK) as string, SoundEffect.Positive, 
-		     					new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_RETURN) as string, SoundEffect.Negative, string.Empty ) ;
+		_popup.Draw(new ActionCallable(SendMailToResetPasswordDelegate), Language.Get(COMMON_BTN_OK), SoundEffect.Positive, 
+		     					new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_RETURN), SoundEffect.Negative, string.Empty ) ;
 
 		if (_emailInput != null)
 		{
@@ -217,14 +217,14 @@ public class DataInheritRetrieveManager : MonoBehaviour
 	void CreateSendEmailSucceededPopup()
 	{
 		_popup.Hide();
-		_popup.Draw(new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_RETURN) as string, SoundEffect.Positive, Language.Get(SEND_EMAIL_SUCCEEDED) as string) ;
+		_popup.Draw(new ActionCallable(CreateAskInheritDataPopup), Language.Get(COMMON_BTN_RETURN), SoundEffect.Positive, Language.Get(SEND_EMAIL_SUCCEEDED)) ;
 	}
 
 	void CreateSendEmailFailedPopup(int resultCode)
 	{
 		_popup.Hide();
-		_popup.Draw(new ActionCallable(CreateSendEmailToResetPasswordPopup), Language.Get(COMMON_BTN_RETURN) as string, SoundEffect.Negative, 
-		    										Language.Get(DataInheritManager.USER_RESULT_CODE[resultCode]) as string) ;
+		_popup.Draw(new ActionCallable(CreateSendEmailToResetPasswordPopup), Language.Get(COMMON_BTN_RETURN), SoundEffect.Negative, 
+		    										Language.Get(DataInheritManager.USER_RESULT_CODE[resultCode])) ;
 	}
 
 	public virtual void VerifyAccountDelegate()
@@ -246,7 +246,7 @@ public class DataInheritRetrieveManager : MonoBehaviour
 		DebugLogger.Log("VerifyAccount");
 		_popup = DataInheritPopup.GetInstance();
 		_popup.Hide();
-		_popup.Draw(Language.Get(VERIFYING_ACCOUNT) as string, false) ;
+		_popup.Draw(Language.Get(VERIFYING_ACCOUNT), false) ;
 
 		// The error_code field arrives encrypted and must be decrypted before parsing. The whole
 		// response body is kept and, when the code is 1, written out as the save database.
@@ -262,7 +262,7 @@ public class DataInheritRetrieveManager : MonoBehaviour
 			{
 				string wwwText = www.text;
 				DebugLogger.Log("Text From Server: " + wwwText);
-				json jsonData = json.fromString(wwwText.ToString());
+				json jsonData = json.fromString(wwwText);
 				resultCode = int.Parse(Pkcs7Encrypter.decrypt(jsonData.getString("error_code")));
 			}
 			catch (Exception)
@@ -408,7 +408,7 @@ public class DataInheritRetrieveManager : MonoBehaviour
 		go.transform.localPosition = pos ;
 			 
 		UILabel label = go.GetComponentInChildren<UILabel>();
-		label.text = Language.Get(DATA_INHERIT_LOST_PASSWORD) as string ;
+		label.text = Language.Get(DATA_INHERIT_LOST_PASSWORD) ;
 
 		UIButtonMessage button = go.GetComponentInChildren<UIButtonMessage>();
 		// This view receives the button's message, so a tap on it arrives in OnTap.

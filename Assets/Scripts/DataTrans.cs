@@ -57,7 +57,7 @@ public class DataTrans : MonoBehaviour {
     }
 
     public void OnDataTrans(GameObject go) {
-        _dialogManager.Open(MainData(), (true));
+        _dialogManager.Open(MainData(), true);
     }
 
     DialogData MainData() {
@@ -73,7 +73,7 @@ public class DataTrans : MonoBehaviour {
         });
         dialogData.leftButtonLabel = Language.Get(DATA_INHERIT_BTN_DETAIL);
         dialogData.leftButtonSoundEffect = SoundEffect.Positive;
-        dialogData.rightButtonCallback = (AgreeDataDelegate);
+        dialogData.rightButtonCallback = AgreeDataDelegate;
         dialogData.rightButtonLabel = Language.Get(DATA_INHERIT_AGREE);
         dialogData.rightButtonSoundEffect = SoundEffect.Positive;
 
@@ -142,11 +142,11 @@ public class DataTrans : MonoBehaviour {
 
         // The dialog is opened and named before the result code is read, so on failure
         // CreateAgreeFailed opens its message over an already open agree dialog.
-        int resultCode = System.Int32.Parse(Pkcs7Encrypter.decrypt(jsonData.getString("result_code")));
+        int resultCode = int.Parse(Pkcs7Encrypter.decrypt(jsonData.getString("result_code")));
         DebugLogger.Log("Result Code : " + resultCode);
 
         if (resultCode == 1) {
-            int status = System.Int32.Parse(Pkcs7Encrypter.decrypt(jsonData.getString("status")));
+            int status = int.Parse(Pkcs7Encrypter.decrypt(jsonData.getString("status")));
             DebugLogger.Log("Status : " + status);
 
             // Status 0 enables only the top button and status 1 only the bottom one; any other
@@ -209,8 +209,7 @@ public class DataTrans : MonoBehaviour {
     public void CreateAgreeFailed(int resultCode) {
         DebugLogger.Log("CreateLoginFailed");
 
-        DialogData dialogData = null;
-        dialogData = new DialogData();
+        DialogData dialogData = new DialogData();
         dialogData.type = DialogData.Type.OneButton;
         dialogData.mainText = Language.Get(DataInheritManager.USER_RESULT_CODE[resultCode]);
         dialogData.centerButtonCallback = (delegate () {
@@ -228,7 +227,7 @@ public class DataTrans : MonoBehaviour {
         dialogData.type = DialogData.Type.TwoTextTwoButton;
         dialogData.closeButtonCallback = (delegate () { _dialogManager.Complete(); });
         dialogData.leftText = Language.Get(DATA_INHERIT_BTN_REGISTER_DESCRIPTION);
-        dialogData.leftButtonCallback = (RegisterDataDelegate);
+        dialogData.leftButtonCallback = RegisterDataDelegate;
         dialogData.leftButtonLabel = Language.Get(DATA_INHERIT_BTN_REGISTER);
         dialogData.leftButtonSoundEffect = SoundEffect.Positive;
         dialogData.rightText = Language.Get(DATA_INHERIT_BTN_LOGIN_DESCRIPTION);
@@ -246,7 +245,7 @@ public class DataTrans : MonoBehaviour {
 
     void RegisterDataDelegate() {
         DebugLogger.Log("RegisterDataDelegate");
-        StartCoroutine(CheckRegisterStatus((OpenRegisterDataDialog)));
+        StartCoroutine(CheckRegisterStatus(OpenRegisterDataDialog));
     }
 
 
@@ -255,11 +254,11 @@ public class DataTrans : MonoBehaviour {
     /// which sends a second status request before the agree dialog opens.
     /// </summary>
     void OpenRegisterDataDialog(json jsonData) {
-        int resultCode = System.Int32.Parse(Pkcs7Encrypter.decrypt(jsonData.getString("result_code")));
+        int resultCode = int.Parse(Pkcs7Encrypter.decrypt(jsonData.getString("result_code")));
         DebugLogger.Log("Result Code : " + resultCode);
 
         if (resultCode == 1) {
-            int status = System.Int32.Parse(Pkcs7Encrypter.decrypt(jsonData.getString("status")));
+            int status = int.Parse(Pkcs7Encrypter.decrypt(jsonData.getString("status")));
             DebugLogger.Log("Status : " + status);
 
             if (status == 0) {
@@ -282,7 +281,7 @@ public class DataTrans : MonoBehaviour {
         dialogData.type = DialogData.Type.Register;
         dialogData.closeButtonCallback = (delegate () { _dialogManager.Complete(); });
         dialogData.mainText = Language.Get(DATA_INHERIT_REGISTER_ACCOUNT_POPUP);
-        dialogData.centerButtonCallback = (RegisterAccountDelegate);
+        dialogData.centerButtonCallback = RegisterAccountDelegate;
         dialogData.centerButtonLabel = Language.Get(COMMON_BTN_OK);
         dialogData.centerButtonSoundEffect = SoundEffect.Positive;
 
@@ -363,7 +362,7 @@ public class DataTrans : MonoBehaviour {
         dialogData.mainText = Language.Get(DATA_INHERIT_REGISTER_ACCOUNT_SUCCEEDED);
         // OK checks the status again instead of reusing the old response, so the agree dialog
         // reflects the new registration.
-        dialogData.centerButtonCallback = (AgreeDataDelegate);
+        dialogData.centerButtonCallback = AgreeDataDelegate;
         dialogData.centerButtonLabel = Language.Get(COMMON_BTN_OK);
         dialogData.centerButtonSoundEffect = SoundEffect.Positive;
         _dialogManager.Open(dialogData, false);
@@ -396,10 +395,10 @@ public class DataTrans : MonoBehaviour {
         dialogData.mainText = Language.Get(DATA_INHERIT_LOGIN_POPUP);
         // Both buttons receive the typed e-mail and password; the left one opens the reset-mail
         // form instead of logging in.
-        dialogData.leftButtonCallback = (CreateSendEmailToResetPassword);
+        dialogData.leftButtonCallback = CreateSendEmailToResetPassword;
         dialogData.leftButtonLabel = Language.Get(DATA_INHERIT_LOST_PASSWORD);
         dialogData.leftButtonSoundEffect = SoundEffect.Positive;
-        dialogData.rightButtonCallback = (LoginDelegate);
+        dialogData.rightButtonCallback = LoginDelegate;
         dialogData.rightButtonLabel = Language.Get(COMMON_BTN_OK);
         dialogData.rightButtonSoundEffect = SoundEffect.Positive;
 
@@ -421,7 +420,7 @@ public class DataTrans : MonoBehaviour {
         });
         dialogData.leftButtonLabel = Language.Get(COMMON_BTN_RETURN);
         dialogData.leftButtonSoundEffect = SoundEffect.Negative;
-        dialogData.rightButtonCallback = (SendMailToResetPasswordDelegate);
+        dialogData.rightButtonCallback = SendMailToResetPasswordDelegate;
         dialogData.rightButtonLabel = Language.Get(COMMON_BTN_OK);
         dialogData.rightButtonSoundEffect = SoundEffect.Positive;
         _dialogManager.Open(dialogData, false);
@@ -523,8 +522,7 @@ public class DataTrans : MonoBehaviour {
     public void CreateLoginFailed(int resultCode) {
         DebugLogger.Log("CreateLoginFailed");
 
-        DialogData dialogData = null;
-        dialogData = new DialogData();
+        DialogData dialogData = new DialogData();
         dialogData.type = DialogData.Type.OneButton;
         dialogData.mainText = Language.Get(DataInheritManager.USER_RESULT_CODE[resultCode]);
         dialogData.centerButtonCallback = (delegate () {
@@ -571,7 +569,7 @@ public class DataTrans : MonoBehaviour {
             yield break;
         }
 
-        WWW www = DataInheritAPI.UploadUserData(_uuid, hashKey, (dataFile));
+        WWW www = DataInheritAPI.UploadUserData(_uuid, hashKey, dataFile);
         yield return www;
 
         int resultCode = DataInheritManager.CheckReturnValue(www);
@@ -602,10 +600,10 @@ public class DataTrans : MonoBehaviour {
         dialogData.mainText = Language.Get(DATA_INHERIT_BACK_UP_COMPLETE);
         // Quitting is the only way out of the completion dialog because it has no close callback
         // and the local save is already deleted.
-        dialogData.centerButtonCallback = (Reboot);
+        dialogData.centerButtonCallback = Reboot;
         dialogData.centerButtonLabel = Language.Get(COMMON_BTN_OK);
         dialogData.centerButtonSoundEffect = SoundEffect.Positive;
-        _dialogManager.Open(dialogData, (false));
+        _dialogManager.Open(dialogData, false);
         _dialogManager.Complete();
     }
 
@@ -620,12 +618,11 @@ public class DataTrans : MonoBehaviour {
     public void DataInheritFailed(int resultCode) {
         DebugLogger.Log("DataInheritFailedPopup");
 
-        DialogData dialogData = null;
-        dialogData = new DialogData();
+        DialogData dialogData = new DialogData();
         dialogData.type = DialogData.Type.OneButton;
         dialogData.mainText = Language.Get(DataInheritManager.USER_RESULT_CODE[resultCode]);
         dialogData.centerButtonCallback = (delegate () {
-            _dialogManager.Open(LoginData(), (false));
+            _dialogManager.Open(LoginData(), false);
             _dialogManager.Complete();
         });
         dialogData.centerButtonLabel = Language.Get( COMMON_BTN_OK);

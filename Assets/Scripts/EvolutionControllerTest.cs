@@ -5,7 +5,7 @@ using UnityEngine;
 /// Test scene script that runs three evolution scenarios for targetID against the EvolveController
 /// on the same GameObject.
 /// </summary>
-[System.SerializableAttribute()]
+[System.Serializable]
 public class EvolutionControllerTest : MonoBehaviour
 {
 	public string targetID;
@@ -61,15 +61,15 @@ public class EvolutionControllerTest : MonoBehaviour
 	        id = param.evolutionMaterials[i];
 	        userCharacterStatus.AddCharacterCount(id, 1);
 	      }
-	      Debug.LogError((("SUCCESS"))); 
+	      Debug.LogError("SUCCESS"); 
 	      Debug.LogWarning(targetID + " : " + userCharacterStatus.GetStatus(targetID).characterCount.ToString());
 	      Debug.LogWarning(param.evolutionNextID + ":" + userCharacterStatus.GetStatus(param.evolutionNextID).characterCount.ToString());
 	      // A null or empty result from Execute counts as a failed evolution.
-	      if (String.IsNullOrEmpty(controller.Execute(targetID))) Debug.LogError((("Evolution Failed")));
+	      if (String.IsNullOrEmpty(controller.Execute(targetID))) Debug.LogError("Evolution Failed");
 	      Debug.LogWarning(targetID + " : " + userCharacterStatus.GetStatus(targetID).characterCount.ToString());
 	      Debug.LogWarning(param.evolutionNextID + ":" + userCharacterStatus.GetStatus(param.evolutionNextID).characterCount.ToString());
 	      
-	      Debug.LogError(("FAIL 1")); 
+	      Debug.LogError("FAIL 1"); 
 	      userCharacterStatus.UpdateCharacterCount(targetID, 1);
 	      userCharacterStatus.UpdateCharacterFortifyLevel(targetID, param.fortifyMaxLevel - 1);
 	      userCharacterStatus.UpdateCharacterCount(param.evolutionNextID, 0);
@@ -82,11 +82,11 @@ public class EvolutionControllerTest : MonoBehaviour
 	      }
 	      Debug.LogWarning(targetID + " : " + userCharacterStatus.GetStatus(targetID).characterCount.ToString());
 	      Debug.LogWarning(param.evolutionNextID + ":" + userCharacterStatus.GetStatus(param.evolutionNextID).characterCount.ToString());
-	      if (String.IsNullOrEmpty(controller.Execute(targetID))) Debug.LogError((("Evolution Failed")));
+	      if (String.IsNullOrEmpty(controller.Execute(targetID))) Debug.LogError("Evolution Failed");
 	      Debug.LogWarning(targetID + " : " + userCharacterStatus.GetStatus(targetID).characterCount.ToString());
 	      Debug.LogWarning(param.evolutionNextID + ":" + userCharacterStatus.GetStatus(param.evolutionNextID).characterCount.ToString());
 	      
-	      Debug.LogError(("FAIL 2")); 
+	      Debug.LogError("FAIL 2"); 
 	      userCharacterStatus.UpdateCharacterCount(targetID, 1);
 	      userCharacterStatus.UpdateCharacterFortifyLevel(targetID, param.fortifyMaxLevel);
 	      userCharacterStatus.UpdateCharacterCount(param.evolutionNextID, 0);
@@ -105,13 +105,13 @@ public class EvolutionControllerTest : MonoBehaviour
 	      }
 	      Debug.LogWarning(targetID + " : " + userCharacterStatus.GetStatus(targetID).characterCount.ToString());
 	      Debug.LogWarning(param.evolutionNextID + ":" + userCharacterStatus.GetStatus(param.evolutionNextID).characterCount.ToString());
-	      if (String.IsNullOrEmpty(controller.Execute(targetID))) Debug.LogError((("Evolution Failed")));
+	      if (String.IsNullOrEmpty(controller.Execute(targetID))) Debug.LogError("Evolution Failed");
 	      Debug.LogWarning(targetID + " : " + userCharacterStatus.GetStatus(targetID).characterCount.ToString());
 	      Debug.LogWarning(param.evolutionNextID + ":" + userCharacterStatus.GetStatus(param.evolutionNextID).characterCount.ToString());
 	    }
 	    catch (Exception e)
 	    {
-	      Debug.LogError((e.ToString()));
+	      Debug.LogError(e.ToString());
 	    }
 	}
 

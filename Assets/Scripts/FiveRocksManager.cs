@@ -90,7 +90,7 @@ public class FiveRocksManager
 		}
 		
 		// A num at or above the last bound gets an open range, e.g. 25 with {0,10,20} gives "20-".
-		FiveRocksUnity.FiveRocks.SetUserCohortVariable(type, (array[array.Length-1]+"-"));
+		FiveRocksUnity.FiveRocks.SetUserCohortVariable(type, array[array.Length-1]+"-");
 	}
 		
 	/// <summary>
@@ -165,7 +165,7 @@ public class FiveRocksManager
 	/// </summary>
     public void TrackEvent(string category, string eventName, int amount)
     {
-        FiveRocksUnity.FiveRocks.TrackEvent(category, eventName, (long)amount);
+        FiveRocksUnity.FiveRocks.TrackEvent(category, eventName, amount);
     }
     
 	/// <summary>

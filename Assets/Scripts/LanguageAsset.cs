@@ -115,12 +115,12 @@ public class LanguageAsset : MonoBehaviour
 		// added while this loop yields are handled in the same pass.
 		for(int i=0; i<_queue.Count; i++)
 		{
-			tmpArr = ((ArrayList)_queue[i]);
+			tmpArr = (ArrayList)_queue[i];
 			string url =  _url + "Localize/" + currentLanguage + "/" + currentLanguage + "_" + tmpArr[0]+ EXTENSION;
 
 			Log("Download Url: "+ url);
 
-			uiWidget = ((UIWidget)tmpArr[2]);
+			uiWidget = (UIWidget)tmpArr[2];
 
 			if(uiWidget)
 			{
@@ -134,20 +134,17 @@ public class LanguageAsset : MonoBehaviour
 						_tmpObj = (GameObject)_resources[tmpArr[0].ToString()].mainAsset;
 						UIAtlas tmpAtlas = _tmpObj.GetComponent<UIAtlas>();
 						((UISprite)uiWidget).atlas = tmpAtlas;
-						tmpAtlas = null;
 					}
 					else if( uiWidget is UILabel)
 					{
 						_tmpObj = (GameObject)_resources[tmpArr[0].ToString()].mainAsset;
 						UIFont tmpFont = _tmpObj.GetComponent<UIFont>();
 						((UILabel)uiWidget).font = tmpFont;
-						tmpFont = null;
 					}
 					else if( uiWidget is UITexture)
 					{
 						Texture tmpTexture = (Texture)_resources[tmpArr[0].ToString()].mainAsset;
 						((UITexture)uiWidget).material.mainTexture = tmpTexture;
-						tmpTexture = null;
 					}
 					uiWidget.MakePixelPerfect();
 				}else
@@ -174,7 +171,6 @@ public class LanguageAsset : MonoBehaviour
 
 								UIAtlas tmpAtlas = _tmpObj.GetComponent<UIAtlas>();
 								((UISprite)uiWidget).atlas = tmpAtlas;
-								tmpAtlas = null;
 								uiWidget.MakePixelPerfect();
 							}
 							else if( uiWidget is UILabel)
@@ -184,7 +180,6 @@ public class LanguageAsset : MonoBehaviour
 
 								UIFont tmpFont = _tmpObj.GetComponent<UIFont>();
 								((UILabel)uiWidget).font = tmpFont;
-								tmpFont = null;
 								uiWidget.MakePixelPerfect();
 							}
 							else if( uiWidget is UITexture)
@@ -193,7 +188,6 @@ public class LanguageAsset : MonoBehaviour
 								_resources.Add(tmpArr[0].ToString(), assetBundle);
 								Material mat = new Material( Shader.Find("Unlit/Transparent Colored") );
 								mat.mainTexture = tmpTexture;
-								tmpTexture = null;
 								((UITexture)uiWidget).material = mat;
 							}
 						}
@@ -294,9 +288,9 @@ public class LanguageAsset : MonoBehaviour
 				} else
 				{
 					AssetBundle assetBundle = www.assetBundle;
-					GameObject _tmpObj = assetBundle.mainAsset as GameObject;
+					GameObject fontObj = assetBundle.mainAsset as GameObject;
 					
-					currentFont = _tmpObj.GetComponent<UIFont>();
+					currentFont = fontObj.GetComponent<UIFont>();
 					Log("Current Font: " + currentFont);
 					Log(">>>>>>>COUNT<<<<<<<" + updateList.Count);
 					for(int i=0;i<updateList.Count;i++)
@@ -342,11 +336,10 @@ public class LanguageAsset : MonoBehaviour
 					Log(www.error);
 				} else
 				{
-					TextAsset languageFile = null;
-					languageFile = www.assetBundle.mainAsset as TextAsset;
+					TextAsset languageFile = www.assetBundle.mainAsset as TextAsset;
 					if(languageFile!= null)
 					{				
-						Log(languageFile.text.ToString());
+						Log(languageFile.text);
 						Language.parserData(languageFile.text);
 					}
 					else
@@ -389,8 +382,7 @@ public class LanguageAsset : MonoBehaviour
 					Log(www.error);
 				} else
 				{
-					LanguageObject lobj = null;
-					lobj = www.assetBundle.mainAsset as LanguageObject;
+					LanguageObject lobj = www.assetBundle.mainAsset as LanguageObject;
 					if(lobj!= null)
 					{		
 						Log("DownloadLanguageObject : " + version);
@@ -415,7 +407,7 @@ public class LanguageAsset : MonoBehaviour
 	public void SetLocalLangueObject() 
 	{		
 		string currentLanguage = Language.CurrentLanguage().ToString();	
-		LanguageObject languageobj = ((LanguageObject)Resources.Load("Languages/ScriptableObject/"+currentLanguage + "_Latest", typeof(LanguageObject)));
+		LanguageObject languageobj = (LanguageObject)Resources.Load("Languages/ScriptableObject/"+currentLanguage + "_Latest", typeof(LanguageObject));
 
 		if(languageobj!= null)
 		Language.SetLanguageObject(languageobj);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 [System.Serializable]
 public class LevelUpAnimation : MonoBehaviour {
@@ -54,8 +53,6 @@ public class LevelUpAnimation : MonoBehaviour {
 	}
 	
 	public void Update(){
-		Action<int> call_level_up = CallLevelup;
-
 		if(this._uiSprite.spriteName == this._textureName + "1" && this._soundFlg == false)
 		{
 			SoundManager.GetInstance().PlaySE(SoundConstants.MENU_SE_ENHANCE_ICON_FIRE);
@@ -79,7 +76,7 @@ public class LevelUpAnimation : MonoBehaviour {
 			this._callCount = this._callCount + 1;
 			this._callFlag = true;
 			
-			call_level_up(this._callCount);
+			CallLevelup(this._callCount);
 		}
 		
 		// Playback speeds up after 10 level-ups and again after 20.

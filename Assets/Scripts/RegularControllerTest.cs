@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-[System.SerializableAttribute()]
+[System.Serializable]
 public class RegularControllerTest : MonoBehaviour
 {
 	public RegularController regular;
@@ -12,7 +12,7 @@ public class RegularControllerTest : MonoBehaviour
 
 	public virtual void Start()
 	{
-		Debug.LogError((("Regular Controller Test")));
+		Debug.LogError("Regular Controller Test");
 		
 		Pkcs7Encrypter.Initialize();
 		// Reuses a RegularController already on this object, or adds one, so Test always has a
@@ -29,13 +29,13 @@ public class RegularControllerTest : MonoBehaviour
 
 	public virtual void Test()
 	{
-		Debug.LogError((("Regular Controller Test")));
+		Debug.LogError("Regular Controller Test");
 		// Logs every unit key followed by its value.
 		Dictionary<int, string> units = regular.GetUnits();
 		foreach (int key in units.Keys)
 		{
-			Debug.LogError((key));
-			Debug.LogError((units[key]));
+			Debug.LogError(key);
+			Debug.LogError(units[key]);
 		}
 	}
 

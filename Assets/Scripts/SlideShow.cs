@@ -82,8 +82,6 @@ public class SlideShow : WindowBase {
 		
 		_grayScaleGO = NGUITools.AddChild(gameObject, go);
 		
-		go = null;
-		
 		// Scaled large so the black overlay covers the screen; kept hidden until GotoNextState.
 		_grayScaleGO.transform.localScale = new Vector3(2000, 2000, 1);
 		
@@ -409,25 +407,22 @@ public class SlideShow : WindowBase {
 				// animation 제거, 위치 강제 조정
 				image3Texture.animation.Stop();
 				{
-					float tmp = -200;
 					Vector3 pos = image3Texture.transform.localPosition;
-					pos.x = tmp;
+					pos.x = -200;
 					image3Texture.transform.localPosition = pos;
 				}
 
 				image4Texture.animation.Stop();
 				{
-					float tmp = -29;
 					Vector3 pos = image4Texture.transform.localPosition;
-					pos.x = tmp;
+					pos.x = -29;
 					image4Texture.transform.localPosition = pos;
 				}
 
 				image5Texture.animation.Stop();
 				{
-					float tmp = 205;
 					Vector3 pos = image5Texture.transform.localPosition;
-					pos.x = tmp;
+					pos.x = 205;
 					image5Texture.transform.localPosition = pos;
 				}
 				break;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-[System.SerializableAttribute()]
+[System.Serializable]
 public class TapjoyTest : MonoBehaviour
 {
 	private Dictionary<string, string> _myLocalPresentDict;
@@ -33,7 +33,7 @@ public class TapjoyTest : MonoBehaviour
 	public virtual IEnumerator Start()
 	{
 		string abc = "1234567890AIUEO";
-		DebugLogger.Log((CommonScript.GetDate()));
+		DebugLogger.Log(CommonScript.GetDate());
 		// Times repeated Replace calls against ExtractNumbers, using the GetDate logs around each.
 		// After the first pass no digits remain, so the later 99 passes replace nothing.
 		for (int j = 0; j < 100; j++)
@@ -43,38 +43,38 @@ public class TapjoyTest : MonoBehaviour
 				abc = abc.Replace(i.ToString(), string.Empty);
 			}
 		}
-		DebugLogger.Log((abc));
+		DebugLogger.Log(abc);
 		
 		string bcd = "1234567890AIUEO";
-		DebugLogger.Log((CommonScript.GetDate()));
+		DebugLogger.Log(CommonScript.GetDate());
 		for (int j = 0; j < 100; j++)
 		{
 			CommonScript.ExtractNumbers(bcd);
 		}
-		DebugLogger.Log((CommonScript.GetDate()));
+		DebugLogger.Log(CommonScript.GetDate());
 		// Strings are immutable and the result of ExtractNumbers is discarded, so this logs the
 		// unchanged input.
-		DebugLogger.Log((bcd));
+		DebugLogger.Log(bcd);
 		
 		WWW request = GetItemListFromWeb();		
 		yield return request;
-		DebugLogger.Log((request.text));
+		DebugLogger.Log(request.text);
 		
 		_myLocalPresentDict = new Dictionary<string, string>();
 		_myLocalPresentDict["8"]= "eight";
 		_myLocalPresentDict["15"]= "fifteen";
 		_myLocalPresentDict["17"]= "seventeen";
-		DebugLogger.Log((_myLocalPresentDict["17"]));
-		DebugLogger.Log((_myLocalPresentDict["8"]));
+		DebugLogger.Log(_myLocalPresentDict["17"]);
+		DebugLogger.Log(_myLocalPresentDict["8"]);
 		
 		// Replaces the first dictionary with a fresh one holding the same three entries.
 		_myLocalPresentDict = new Dictionary<string, string>();
 		_myLocalPresentDict["8"]= "eight";
 		_myLocalPresentDict["15"]= "fifteen";
 		_myLocalPresentDict["17"]= "seventeen";
-		DebugLogger.Log((_myLocalPresentDict["8"]));
-		DebugLogger.Log((_myLocalPresentDict["8"]));
-		DebugLogger.Log((_myLocalPresentDict["17"]));
+		DebugLogger.Log(_myLocalPresentDict["8"]);
+		DebugLogger.Log(_myLocalPresentDict["8"]);
+		DebugLogger.Log(_myLocalPresentDict["17"]);
 	}
 
 	public virtual void OnGUI()

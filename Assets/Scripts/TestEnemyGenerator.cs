@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// Spawns three enemies under EnemyManager: one built from the inspector fields at (500, 0), one
 /// from doctorParameter at (400, 100) and one from bossParameter at (400, -100).
 /// </summary>
-[System.SerializableAttribute()]
+[System.Serializable]
 public class TestEnemyGenerator : MonoBehaviour
 {
 	[UnityEngine.SerializeField]
@@ -79,7 +79,7 @@ public class TestEnemyGenerator : MonoBehaviour
 	/// Loaded through Resources.Load, so the prefab must sit under a Resources folder at this path.
 	/// </summary>
 	[System.NonSerialized()]
-	private static string ENEMY_ANIMATION_PREFAB_PATH = ("GameMain/Enemy/EnemyAnimation");
+	private static string ENEMY_ANIMATION_PREFAB_PATH = "GameMain/Enemy/EnemyAnimation";
 	
 	private EnemyManager _enemyManager;
 	
@@ -120,15 +120,14 @@ public class TestEnemyGenerator : MonoBehaviour
 	{
 		_serverAssets = GameObject.Find("ServerAssets").GetComponent<ServerAssets>();
 		GameObject enemyAnimation = (GameObject)Resources.Load(ENEMY_ANIMATION_PREFAB_PATH, typeof(GameObject));
-		GameObject lifeBar = (GameObject)Resources.Load(("Common/ProgressBar"), typeof(GameObject));
+		GameObject lifeBar = (GameObject)Resources.Load("Common/ProgressBar", typeof(GameObject));
 		EnemyParameter param = GetEnemyParameter();
 		string enemyId = param.enemyID;
-		GameObject animationObj = null;
 		_serverAssets.AddAssetURL(ConstantValue.URL_ENEMY_ANIMATION + enemyId);
 		// Yielding on the load coroutine ensures the asset has finished loading before
 		// GetTargetObject reads mainAsset. The same pattern repeats for the other two enemies.
-		yield return _serverAssets.StartCoroutine(_serverAssets.LoadTargetObject((ConstantValue.URL_ENEMY_ANIMATION + enemyId)));
-		animationObj = (GameObject)_serverAssets.GetTargetObject((ConstantValue.URL_ENEMY_ANIMATION + enemyId)).mainAsset;
+		yield return _serverAssets.StartCoroutine(_serverAssets.LoadTargetObject(ConstantValue.URL_ENEMY_ANIMATION + enemyId));
+		GameObject animationObj = (GameObject)_serverAssets.GetTargetObject(ConstantValue.URL_ENEMY_ANIMATION + enemyId).mainAsset;
 		GameObject enemyObject = NGUITools.AddChild(_enemyManager.gameObject, enemyAnimation);
 		// The first enemy is looked up as EnemySuper. The other two are looked up as EnemyBase.
 		EnemyBase script = enemyObject.GetComponent<EnemySuper>();
@@ -146,9 +145,8 @@ public class TestEnemyGenerator : MonoBehaviour
 		script.InitStatus();
 		string enemyId2 = doctorParameter.enemyID;
 		_serverAssets.AddAssetURL(ConstantValue.URL_ENEMY_ANIMATION + enemyId2);
-		yield return _serverAssets.StartCoroutine(_serverAssets.LoadTargetObject((ConstantValue.URL_ENEMY_ANIMATION + enemyId2)));
-		GameObject animationObj2 = null;
-		animationObj2 = (GameObject)_serverAssets.GetTargetObject((ConstantValue.URL_ENEMY_ANIMATION + enemyId2)).mainAsset;
+		yield return _serverAssets.StartCoroutine(_serverAssets.LoadTargetObject(ConstantValue.URL_ENEMY_ANIMATION + enemyId2));
+		GameObject animationObj2 = (GameObject)_serverAssets.GetTargetObject(ConstantValue.URL_ENEMY_ANIMATION + enemyId2).mainAsset;
 		GameObject enemyObject02 = NGUITools.AddChild(_enemyManager.gameObject, enemyAnimation);
 		enemyObject02.name = enemyId2;
 		enemyObject02.transform.localPosition = new Vector3(400, 100, 0);
@@ -162,9 +160,8 @@ public class TestEnemyGenerator : MonoBehaviour
 		script02.enemyType = EnemyType.DOCTOR;
 		string enemyId3 = bossParameter.enemyID;
 		_serverAssets.AddAssetURL(ConstantValue.URL_ENEMY_ANIMATION + enemyId3);
-		yield return _serverAssets.StartCoroutine(_serverAssets.LoadTargetObject((ConstantValue.URL_ENEMY_ANIMATION + enemyId3)));
-		GameObject animationObj3 = null;
-		animationObj3 = (GameObject)_serverAssets.GetTargetObject((ConstantValue.URL_ENEMY_ANIMATION + enemyId3)).mainAsset;
+		yield return _serverAssets.StartCoroutine(_serverAssets.LoadTargetObject(ConstantValue.URL_ENEMY_ANIMATION + enemyId3));
+		GameObject animationObj3 = (GameObject)_serverAssets.GetTargetObject(ConstantValue.URL_ENEMY_ANIMATION + enemyId3).mainAsset;
 		GameObject enemyObject03 = NGUITools.AddChild(_enemyManager.gameObject, enemyAnimation);
 		enemyObject03.name = enemyId3;
 		enemyObject03.transform.localPosition = new Vector3(400, -100, 0);
@@ -216,8 +213,7 @@ public class TestEnemyGenerator : MonoBehaviour
 		param.projectileSpeed = _projectileSpeed;
 		param.projectileOffsetY = _projectileOffsetY;
 		param.scale = _scale;
-		EnemyItemDropData[] itemDrop = new EnemyItemDropData[0];
-		param.itemDrop = itemDrop;
+		param.itemDrop = new EnemyItemDropData[0];
 		return param;
 	}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-[System.SerializableAttribute()]
+[System.Serializable]
 public class TimeKeeperTest : MonoBehaviour
 {
 	private TimeKeeper _timeKeeper;
@@ -20,7 +20,7 @@ public class TimeKeeperTest : MonoBehaviour
 		// fixed date is positive.
 		if (timeManager.lastestTime != null && TimeManager.DiffBetweenTwoDateTimesInSecond("2013-05-23-22-00-00", timeManager.lastestTime) > 0)
 		{
-			_timeKeeper = (TimeKeeper)gameObject.AddComponent(typeof(TimeKeeper));
+			_timeKeeper = gameObject.AddComponent<TimeKeeper>();
 			_timeKeeper.Init("2013-05-23-22-00-00", timeManager.lastestTime);
 		}
 	}
@@ -31,8 +31,8 @@ public class TimeKeeperTest : MonoBehaviour
 		{
 			// Example output: 2 days, 5 hours and 30 minutes gives "2D 5H 30M". This is logged
 			// every frame while a TimeKeeper exists.
-			_timeLeft = _timeKeeper.days + ("D ") + _timeKeeper.hours + ("H ") + _timeKeeper.minutes + ("M");
-			DebugLogger.Log((_timeLeft));
+			_timeLeft = _timeKeeper.days + "D " + _timeKeeper.hours + "H " + _timeKeeper.minutes + "M";
+			DebugLogger.Log(_timeLeft);
 		}
 	}
 
