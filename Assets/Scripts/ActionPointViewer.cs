@@ -313,7 +313,7 @@ public class ActionPointViewer : MonoBehaviour
 		if (!(passedTime <= useAPMaxHour)) {
 			var dateTime  = TimeManager.ConvertStringToDateTime(actionPointUpdateDate);
 			dateTime = dateTime.AddSeconds(useAPMaxHour);
-			returnStr = dateTime.ToString("yyyy-MM-dd-HH-mm-ss");
+			returnStr = dateTime.ToString(TimeManager.FORMAT);
 		}
 		return returnStr;
 	}
@@ -324,7 +324,7 @@ public class ActionPointViewer : MonoBehaviour
 		// The date moves forward only by whole recovered hearts, so the seconds left over carry
 		// toward the next heart. Example: 600 s per heart, 2 hearts, so 20 minutes.
 		dateTime = dateTime.AddMinutes(ConstantValue.ONE_AP_RECOVERY_SECONDS / 60 * recoveryAP);
-		_dateTime = dateTime.ToString("yyyy-MM-dd-HH-mm-ss");
+		_dateTime = dateTime.ToString(TimeManager.FORMAT);
 
 		_userData.UpdateColumn(UserData.ACTION_POINT_UPDATE_DATE, _dateTime);
 		UpdateActionPoint(recoveryAP);
