@@ -114,8 +114,4 @@ public class EvolutionControllerTest : MonoBehaviour
 	      Debug.LogError(e.ToString());
 	    }
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -38,8 +38,4 @@ public class RegularControllerTest : MonoBehaviour
 			Debug.LogError(units[key]);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

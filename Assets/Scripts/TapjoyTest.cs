@@ -81,8 +81,4 @@ public class TapjoyTest : MonoBehaviour
 	{
 		if (GUI.Button(new Rect(15, 100, 450, 100), "test")) CommonScript.FireTapJoy();
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -216,8 +216,4 @@ public class TestEnemyGenerator : MonoBehaviour
 		param.itemDrop = new EnemyItemDropData[0];
 		return param;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

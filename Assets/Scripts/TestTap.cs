@@ -29,9 +29,4 @@ public class TestTap : MonoBehaviour
 		// gives its own name alone.
 		return hit.collider.gameObject.name + (hit.collider.gameObject.transform.parent == null ? string.Empty : hit.collider.gameObject.transform.parent.gameObject.name);
 		}
-
-    public virtual void Main()
-    {
-       
-    }
 	}

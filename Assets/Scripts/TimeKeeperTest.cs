@@ -35,8 +35,4 @@ public class TimeKeeperTest : MonoBehaviour
 			DebugLogger.Log(_timeLeft);
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }
