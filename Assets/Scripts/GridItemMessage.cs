@@ -87,8 +87,6 @@ public class GridItemMessage : MonoBehaviour {
 
 		if (string.IsNullOrEmpty (functionName))
 			return;
-		if (target == null)
-			target = gameObject;
 		
 		if (includeChildren) {
 			Transform[] transforms = target.GetComponentsInChildren<Transform>();
